@@ -1,0 +1,63 @@
+using VallaTra.Game;
+using VallaTra.Utils;
+using System;
+using UnityEngine;
+
+namespace VallaTra.Data.Levels
+{
+    /// <summary>
+    /// Kill goal. It counts every kill, or only kills whose name contains specialName when
+    /// needToKillSpecialName is set.
+    /// </summary>
+    [CreateAssetMenu(fileName = "Level Kill Data", menuName = "Data/Level Data/ Level Kill ", order = 1)]
+    public class LevelKill : Level
+    {
+        [SerializeField] private int needKills;
+        [ReadOnly]
+        [SerializeField] private int kills;
+        [SerializeField] private bool needToKillSpecialName;
+        [SerializeField] private string specialName;
+        [SerializeField] private string specialNameLocalizationName;
+        private GameState state;
+
+        public override void Listen(GameState state)
+        {
+            this.state = state;
+            kills = 0;
+            state.BotKill += OnBotKilled;
+        }
+
+        public override void Unlisten()
+        {
+            state.BotKill -= OnBotKilled;
+        }
+
+        /// <summary>
+        /// The info and win check run on every kill, even ones that do not count.
+        /// </summary>
+        private void OnBotKilled(string nameKilled)
+        {
+            if (needToKillSpecialName && nameKilled.Contains(specialName))
+            {
+                kills++;
+            }
+            else if (!needToKillSpecialName)
+            {
+                kills++;
+            }
+            LevelInfoChanged();
+
+            if (kills >= needKills)
+            {
+                state.LevelFinished();
+            }
+        }
+
+        public override bool RefreshGameInfo => true;
+
+        public override string GetLevelInfo()
+        {
+            return Singleton<LocalizationService>.Instance.GetTextByKey(specialNameLocalizationName) + ". " + Singleton<LocalizationService>.Instance.GetTextByKey("killed") + ": " + kills + "/" + needKills;
+        }
+    }
+}

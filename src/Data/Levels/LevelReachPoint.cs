@@ -1,0 +1,39 @@
+using UnityEngine;
+using VallaTra.Game;
+using VallaTra.Utils;
+
+namespace VallaTra.Data.Levels
+{
+    /// <summary>
+    /// Won on the first PointReached event; it has no counter.
+    /// </summary>
+    [CreateAssetMenu(fileName = "Level Reach Point", menuName = "Data/Level Data/Level Reach Point ", order = 2)]
+    public class LevelReachPoint : Level
+    {
+        [SerializeField] private string shortDescriptionLocalizationKey;
+        private GameState state;
+
+        public override void Listen(GameState state)
+        {
+            this.state = state;
+            state.PointReached += OnPointReached;
+        }
+
+        private void OnPointReached()
+        {
+            state.LevelFinished();
+        }
+
+        public override void Unlisten()
+        {
+            state.PointReached -= OnPointReached;
+        }
+
+        public override bool RefreshGameInfo => true;
+
+        public override string GetLevelInfo()
+        {
+            return Singleton<LocalizationService>.Instance.GetTextByKey(shortDescriptionLocalizationKey);
+        }
+    }
+}

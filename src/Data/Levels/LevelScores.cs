@@ -1,0 +1,47 @@
+using VallaTra.Game;
+using VallaTra.Utils;
+using UnityEngine;
+
+namespace VallaTra.Data.Levels
+{
+    /// <summary>
+    /// Takes the running total from GameState instead of counting itself. Wins once the total
+    /// reaches needScores.
+    /// </summary>
+    [CreateAssetMenu(fileName = "Level Scores Data", menuName = "Data/Level Data/ Level Scores ", order = 2)]
+    public class LevelScores : Level
+    {
+        [SerializeField] private int needScores;
+        [ReadOnly]
+        [SerializeField] private int currentScores;
+        private GameState state;
+
+        public override void Listen(GameState state)
+        {
+            this.state = state;
+            currentScores = 0;
+            state.LevelScoresChanged += OnScoresChanged;
+        }
+
+        public override void Unlisten()
+        {
+            state.LevelScoresChanged -= OnScoresChanged;
+        }
+
+        private void OnScoresChanged(int newScores)
+        {
+            currentScores = newScores;
+            if (newScores >= needScores)
+            {
+                state.LevelFinished();
+            }
+        }
+
+        public override bool RefreshGameInfo => true;
+
+        public override string GetLevelInfo()
+        {
+            return Singleton<LocalizationService>.Instance.GetTextByKey("scores") + ": " + currentScores + "/" + needScores;
+        }
+    }
+}
