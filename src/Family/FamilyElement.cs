@@ -2,7 +2,7 @@ using VallaTra.Data;
 using VallaTra.Game;
 using VallaTra.Menu.Customization;
 using VallaTra.Skills;
-using VallaTra.Skills.SkillData;
+using static VallaTra.Skills.SkillData;
 using VallaTra.Utils;
 using System.Collections.Generic;
 using System.Linq;
@@ -309,8 +309,8 @@ namespace VallaTra.Family
                 if (nameCorrectLength && nameIsCorrect)
                 {
                     character.Name = s;
-                    // Shows the name captured when Setup ran, not the newly accepted s.
-                    nameText.text = name;
+                    // Shows the newly accepted name.
+                    nameText.text = s;
                 }
                 else
                 {

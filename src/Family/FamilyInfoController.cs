@@ -1,7 +1,7 @@
 using VallaTra.Data;
 using VallaTra.Game;
 using VallaTra.Skills;
-using VallaTra.Skills.SkillData;
+using static VallaTra.Skills.SkillData;
 using VallaTra.Utils;
 using DG.Tweening;
 using System.Collections.Generic;

@@ -1,6 +1,6 @@
 using VallaTra.Data;
 using VallaTra.Menu.Customization;
-using VallaTra.Skills.SkillData;
+using static VallaTra.Skills.SkillData;
 using VallaTra.Utils;
 using UnityEngine;
 using UnityEngine.UI;

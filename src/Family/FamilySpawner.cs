@@ -1,6 +1,6 @@
 using VallaTra.Game;
 using VallaTra.Skills;
-using VallaTra.Skills.SkillData;
+using static VallaTra.Skills.SkillData;
 using VallaTra.Utils;
 using System.Collections.Generic;
 using System.Linq;

@@ -40,6 +40,17 @@ namespace VallaTra.Data.Levels
             GameState.instance.Lose += LoseQuestWithMessage;
         }
 
+        /// <summary>
+        /// While a quest runs, its info text is redrawn each frame when its RefreshGameInfo is true.
+        /// </summary>
+        private void Update()
+        {
+            if (currentQuest != null && currentQuest.RefreshGameInfo)
+            {
+                questGUI.RefreshQuestInfo(currentQuest);
+            }
+        }
+
         private void OnDestroy()
         {
             GameState.instance.Win -= WinQuest;

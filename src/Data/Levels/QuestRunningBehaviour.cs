@@ -18,6 +18,11 @@ namespace VallaTra.Data.Levels
         private bool lastFrameNavmeshEnabled;
         float timeDelay;
 
+        void Start()
+        {
+            Initialize();
+        }
+
         public void Initialize()
         {
             currentPointIndex = 0;

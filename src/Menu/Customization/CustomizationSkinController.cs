@@ -29,7 +29,7 @@ namespace VallaTra.Menu.Customization {
         [SerializeField] private CustomizationDressController mountDress = null;
         [SerializeField] private CustomizationDressController armorDress = null;
         [SerializeField] private CustomizationDressController hatDress = null;
-        [SerializeField] private VallaTra.Ad.RewardVideoButton reward = null;
+        [SerializeField] private Vallatra.Ad.RewardVideoButton reward = null;
 
         [SerializeField] private PlayerCustomization playerCustomization = null;
 

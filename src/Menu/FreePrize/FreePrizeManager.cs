@@ -31,10 +31,11 @@ namespace VallaTra.Menu.FreePrize
         {
             get
             {
-                // The fallback string is the one-hour span itself, not a date. The saved value is
-                // written and read with the current culture's format.
+                // With nothing saved the last reward counts as one hour ago, so the prize is ready
+                // on a first start. The saved value is written and read with the current culture's
+                // format.
                 return DateTime.Parse(
-                    PlayerPrefs.GetString("freePrize", (DateTime.Now - DateTime.Now.Subtract(TimeSpan.FromHours(1))).ToString()));
+                    PlayerPrefs.GetString("freePrize", DateTime.Now.Subtract(TimeSpan.FromHours(1)).ToString()));
             }
 
             set

@@ -87,15 +87,15 @@ namespace VallaTra.Menu.Upgrades
             float babyLifeBonus = 0;
             if (babies != null && babies.Count > 0) { 
                 for (int i = 0; i < babies.Count; i++) {
-                    // Each child's and consort's attack points add to the player's maximum health.
-                    babyLifeBonus += babies[i].AttackSkillPoints;
+                    // Each child's and consort's life points add to the player's maximum health.
+                    babyLifeBonus += babies[i].LifeSkillPoints;
                 }
             }
 
             float consortLifeBonus = 0;
             if (consorts != null && consorts.Count > 0) {
                 for (int i = 0; i < consorts.Count; i++) {
-                    consortLifeBonus += consorts[i].AttackSkillPoints;
+                    consortLifeBonus += consorts[i].LifeSkillPoints;
                 }
             }
 

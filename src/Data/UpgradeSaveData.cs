@@ -1,0 +1,48 @@
+using VallaTra.Menu.Upgrades;
+using VallaTra.Utils;
+using System;
+
+namespace VallaTra.Data
+{
+    /// <summary>
+    /// Saves the level of each upgrade by its position in UpgradeData, so the upgrade order must
+    /// stay fixed.
+    /// </summary>
+    [Serializable]
+    public class UpgradeSaveData : ISavable
+    {
+        private int[] upgradeLevels;
+
+        public UpgradeData Data => Singleton<GameData>.Instance.upgradeData;
+
+        public void Load()
+        {
+            int i = 0;
+            foreach (UpgradeData.UpgradeInfo info in Data)
+            {
+                // Throws if the save holds fewer entries than the current upgrade count.
+                info.CurrentUpgradeLevel = upgradeLevels[i];
+                i++;
+            }
+        }
+
+        public void LoadDefault()
+        {
+            foreach (UpgradeData.UpgradeInfo info in Data)
+            {
+                info.CurrentUpgradeLevel = 0;
+            }
+        }
+
+        public void Save()
+        {
+            upgradeLevels = new int[Data.Count];
+            int i = 0;
+            foreach (UpgradeData.UpgradeInfo info in Data)
+            {
+                upgradeLevels[i] = info.CurrentUpgradeLevel;
+                i++;
+            }
+        }
+    }
+}
