@@ -98,11 +98,11 @@ namespace DG.Tweening
         }
         public static Tweener DOScaleX(this Transform t, float endValue, float duration)
         {
-            return V3(t, () => t.localScale, v => t.localScale = v, s => new Vector3(endValue, s.y, s.z), duration);
+            return V3(t, () => t.localScale, v => t.localScale = new Vector3(v.x, t.localScale.y, t.localScale.z), s => new Vector3(endValue, s.y, s.z), duration);
         }
         public static Tweener DOScaleY(this Transform t, float endValue, float duration)
         {
-            return V3(t, () => t.localScale, v => t.localScale = v, s => new Vector3(s.x, endValue, s.z), duration);
+            return V3(t, () => t.localScale, v => t.localScale = new Vector3(t.localScale.x, v.y, t.localScale.z), s => new Vector3(s.x, endValue, s.z), duration);
         }
         public static Tweener DOMove(this Transform t, Vector3 endValue, float duration)
         {

@@ -15,6 +15,11 @@ namespace UnityEngine
 
         public static void Reset(string dataPath)
         {
+            // As when the game quits: every live object is disabled and destroyed, newest first, so no
+            // handler of the last run stays on a static event.
+            var roots = Engine.Roots();
+            roots.Reverse();
+            foreach (var r in roots) Engine.DestroyNow(r);
             foreach (var g in Engine.all) { g.destroyed = true; foreach (var c in g.comps) c.destroyed = true; }
             Engine.all.Clear(); Engine.behaviours.Clear(); Engine.pendingStart.Clear(); Engine.pendingActivate.Clear();
             Engine.destroyQueue.Clear(); Engine.coroutines.Clear(); Engine.ops.Clear(); Engine.loaded.Clear();

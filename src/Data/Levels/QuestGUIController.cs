@@ -116,9 +116,13 @@ namespace VallaTra.Data.Levels
             missionText.enabled = true;
         }
 
+        /// <summary>
+        /// Also shows the text, so a quest restarted from the lose window shows its mission too.
+        /// </summary>
         internal void RefreshQuestInfo(Level currentQuest)
         {
             missionText.text = currentQuest.GetLevelInfo();
+            missionText.enabled = true;
         }
     }
 }
