@@ -112,4 +112,16 @@ public class MiniGameTests
         Assert.Null(Host.Find(game));
         Assert.Equal("You lost the game.", Play.Text("MainCanvas/LoseWindow/Text"));
     }
+
+    [Fact]
+    public void CubeGameStartsItsRoundAfterTheCountdown()
+    {
+        StartGame("levelCubeDescription", "CubeGame(Clone)");
+        var manager = Object.FindObjectOfType<VallaTra.Data.Levels.CubeUp.GameManager>();
+        Assert.False(manager.isGameStartedFirstTime);
+        Host.Run(4f);
+        Assert.True(manager.isGameStartedFirstTime);
+        Assert.Equal(10, manager.coins);
+        Assert.Equal(1, manager.level);
+    }
 }
