@@ -76,17 +76,17 @@ public static class Program
         {
             case "click":
                 if (a.Count != 2) return "usage: click PATH";
-                ok = OnPath(a[1], Host.Click);
+                ok = Host.Click(a[1]);
                 break;
             case "type":
                 if (a.Count < 2) return "usage: type PATH TEXT";
-                ok = OnPath(a[1], p => Host.Type(p, string.Join(" ", a.GetRange(2, a.Count - 2))));
+                ok = Host.Type(a[1], string.Join(" ", a.GetRange(2, a.Count - 2)));
                 break;
             case "enter":
             case "exit":
                 if (a.Count != 3) return "usage: " + a[0] + " TRIGGER_PATH COLLIDER_PATH";
-                if (!OnPath(a[2], p => Host.Find(p) != null)) return "no active object at " + a[2];
-                ok = OnPath(a[1], t => OnPath(a[2], c => a[0] == "enter" ? Host.Enter(t, c) : Host.Exit(t, c)));
+                if (Host.Find(a[2]) == null) return "no active object at " + a[2];
+                ok = a[0] == "enter" ? Host.Enter(a[1], a[2]) : Host.Exit(a[1], a[2]);
                 break;
             case "wait":
                 if (a.Count != 2 || !float.TryParse(a[1], NumberStyles.Float, CultureInfo.InvariantCulture, out var s) || s < 0) return "usage: wait SECONDS";
@@ -128,44 +128,6 @@ public static class Program
             var kids = new List<GameObject>();
             foreach (Transform k in g.transform) kids.Add(k.gameObject);
             Walk(kids, path + "/", d);
-        }
-    }
-
-    /// <summary>
-    /// Delivers a command on a path that may pick the n-th same-named child ("List/Row(Clone)#2/Feed"):
-    /// the same-named siblings before the picked one are hidden under another name while the engine finds it.
-    /// </summary>
-    static bool OnPath(string path, Func<string, bool> deliver)
-    {
-        if (!path.Contains('#')) return deliver(path);
-        var parts = path.Split('/');
-        var renamed = new List<(GameObject g, string name)>();
-        try
-        {
-            Transform cur = null;
-            for (int i = 0; i < parts.Length; i++)
-            {
-                int want = 1, h = parts[i].LastIndexOf('#');
-                if (h > 0 && int.TryParse(parts[i].Substring(h + 1), out want)) parts[i] = parts[i].Substring(0, h);
-                else want = 1;
-                if (cur == null)
-                {
-                    cur = want == 1 ? Host.Find(parts[i])?.transform : null;
-                    if (cur == null) return false;
-                    continue;
-                }
-                Transform pick = null;
-                foreach (Transform k in cur)
-                    if (k.gameObject.activeSelf && k.name == parts[i] && --want == 0) { pick = k; break; }
-                    else if (k.name == parts[i]) { renamed.Add((k.gameObject, k.name)); k.name += "#"; }
-                if (pick == null) return false;
-                cur = pick;
-            }
-            return deliver(string.Join("/", parts));
-        }
-        finally
-        {
-            foreach (var r in renamed) r.g.name = r.name;
         }
     }
 

@@ -9,7 +9,7 @@ public class HomeTests
     [Fact]
     public void HomeLoadsWithATutorialSellsImprovementsAndSendsThePlayerBack()
     {
-        Quest.Start();
+        Hud.Start();
         Host.Enter("HomeEntrance", "Player");
         Assert.Equal("Loading home...", Play.Text("MainCanvas/HomeLoading/Text"));
         Host.Run(0.2f);
@@ -25,7 +25,7 @@ public class HomeTests
         Host.Run(0.5f);
         Play.Click("HomeCanvas/Tutor/Close");
         Assert.Null(Host.Find("HomeCanvas/Tutor"));
-        Assert.True(Quest.Data.homeData.homeTutorialFinished);
+        Assert.True(Hud.Data.homeData.homeTutorialFinished);
 
         Host.Enter("Home/Yard/Path", "Player");
         Assert.Equal("Buy Trodden path", Play.Text("HomeCanvas/Buy/Name"));
@@ -35,14 +35,14 @@ public class HomeTests
         Assert.Equal("Not enough coins to buy Trodden path", Play.Text("HomeCanvas/Message/Text"));
         Assert.NotNull(Host.Find("Home/Yard/Path/Fence"));
 
-        Quest.Data.moneyData.Money = 100;
+        Hud.Data.moneyData.Money = 100;
         Play.Click("HomeCanvas/Buy");
-        Assert.Equal(70, Quest.Data.moneyData.Money);
+        Assert.Equal(70, Hud.Data.moneyData.Money);
         Assert.Null(Host.Find("HomeCanvas/Buy"));
         Assert.Null(Host.Find("Home/Yard/Path/Fence"));
         Assert.Equal("Path built", Play.Text("Home/Yard/Path/Built/Label"));
         Assert.Equal(0.4f, Quest.Player.GetComponent<Animal>().runSpeed.position, 3);
-        Assert.Equal(1, Quest.Data.achievementData.achievements.OfType<AchievementHomeImprovement>().Single().achievementVal);
+        Assert.Equal(1, Hud.Data.achievementData.achievements.OfType<AchievementHomeImprovement>().Single().achievementVal);
         Host.Exit("Home/Yard/Path", "Player");
         Host.Enter("Home/Yard/Path", "Player");
         Assert.Null(Host.Find("HomeCanvas/Buy"));

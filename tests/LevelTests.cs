@@ -41,7 +41,7 @@ public class LevelTests
     [InlineData("levelTutorialDescription", "Meadow(Clone)/Finish", "", 10)]
     public void EachLevelKindIsWonByPlayingItsGoal(string level, string steps, string beforeLast, int reward)
     {
-        Quest.Start();
+        Hud.Start();
         Quest.Accept(level);
         var s = steps.Split(',');
         for (int i = 0; i < s.Length - 1; i++) Do(s[i]);
@@ -49,10 +49,10 @@ public class LevelTests
         Assert.Null(Host.Find("MainCanvas/WinWindow"));
         Do(s[s.Length - 1]);
         Assert.Equal("+" + reward, Play.Text("MainCanvas/WinWindow/Coins"));
-        Assert.Equal(reward, Quest.Data.moneyData.Money);
+        Assert.Equal(reward, Hud.Data.moneyData.Money);
         Assert.Null(Play.Text("MainCanvas/Mission"));
         Assert.Null(Play.Text("MainCanvas/Timer"));
-        Assert.Equal("", Quest.Errors);
+        Assert.Equal("", Hud.Errors);
     }
 
     [Theory]
@@ -60,7 +60,7 @@ public class LevelTests
     [InlineData("levelScoresTimeDescription", 60, "01:00", "")]
     public void TimedLevelsAreLostAtZeroAndCanBeRestarted(string level, int seconds, string full, string message)
     {
-        Quest.Start();
+        Hud.Start();
         Quest.Player.transform.position = new Vector3(-200, 0, 0); // away from the wolves' forest
         Quest.Accept(level);
         Assert.Equal(full, Play.Text("MainCanvas/Timer"));
@@ -78,13 +78,13 @@ public class LevelTests
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal(full, Play.Text("MainCanvas/Timer"));
         Assert.NotNull(Play.Text("MainCanvas/Mission"));
-        Assert.Equal(0, Quest.Data.moneyData.Money);
+        Assert.Equal(0, Hud.Data.moneyData.Money);
     }
 
     [Fact]
     public void QuestComponentsPlaceThePlayerGuideItAndUndoTheirChangesAtTheEnd()
     {
-        Quest.Start();
+        Hud.Start();
         var animal = Quest.Player.GetComponent<Animal>();
         Quest.Accept("levelReachPointDescription");
         Assert.Equal(new Vector3(0, 0, 30), Quest.Player.transform.position);
@@ -118,13 +118,13 @@ public class LevelTests
         Assert.Equal(Quest.Player.MaxEnergy, Quest.Player.Energy);
         Assert.Equal("Energy restored!", Play.Text("MainCanvas/Popup/Text"));
         Assert.Null(Host.Find("Coins(Clone)/Energy"));
-        Assert.Equal("", Quest.Errors);
+        Assert.Equal("", Hud.Errors);
     }
 
     [Fact]
     public void RaceCountsDownHoldsInputAndTakesCheckpointsInOrder()
     {
-        Quest.Start();
+        Hud.Start();
         Quest.Accept("levelRaceDescription");
         Assert.Equal(new Vector3(0, 0, 100), Quest.Player.transform.position);
         Assert.False(Quest.Player.GetComponent<MalbersInput>().enabled);
@@ -151,7 +151,7 @@ public class LevelTests
     [Fact]
     public void RaceIsLostWhenARivalArrivesFirst()
     {
-        Quest.Start();
+        Hud.Start();
         Quest.Accept("levelRaceDescription");
         Host.Run(4f);
         Host.Enter("Race(Clone)/P1", "Player");
@@ -163,6 +163,6 @@ public class LevelTests
         Play.Click("MainCanvas/LoseWindow/Continue");
         Assert.Null(Host.Find("MainCanvas/LoseWindow"));
         Assert.Equal(1f, Time.timeScale);
-        Assert.Equal(0, Quest.Data.moneyData.Money);
+        Assert.Equal(0, Hud.Data.moneyData.Money);
     }
 }

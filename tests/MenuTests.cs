@@ -47,10 +47,8 @@ static class Hud
     static void In(string list, int n, Func<string, bool> deliver)
     {
         var row = Row(list, n);
-        var name = row.name;
-        row.name = "#picked";
-        try { Assert.True(deliver(list + "/#picked/"), "not found in row " + n); }
-        finally { row.name = name; }
+        int nth = Host.Find(list).transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).Take(n).Count(t => t.name == row.name);
+        Assert.True(deliver(list + "/" + row.name + "#" + nth + "/"), "not found in row " + n);
         Host.Run(0.1f);
     }
 

@@ -10,7 +10,7 @@ public class MiniGameTests
     /// <summary>Accepts the mini-game level and taps its start button; the 3-2-1 countdown then runs.</summary>
     static void StartGame(string level, string game)
     {
-        Quest.Start();
+        Hud.Start();
         Quest.Accept(level);
         Assert.Null(Host.Find("MainCanvas"));
         Assert.Null(Host.Find("Camera"));

@@ -1,38 +1,19 @@
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
-using VallaTra.Data;
 using VallaTra.Data.Levels;
 using VallaTra.Game;
-using VallaTra.Utils;
 using Xunit;
 
-/// <summary>Drives the game scene as a returning player: first-start questions answered, a chosen level taken from a giver.</summary>
+/// <summary>Takes a chosen level from a giver in the game scene that Hud.Start opened.</summary>
 static class Quest
 {
-    static StringWriter errors;
-
-    public static GameData Data => Singleton<GameData>.Instance;
     public static Player Player => GameState.instance.player;
-
-    /// <summary>What the engine logged as errors and exceptions since the game scene started.</summary>
-    public static string Errors => errors.ToString();
-
-    public static void Start()
-    {
-        Play.Start("game");
-        Console.SetError(errors = new StringWriter());
-        Host.Type("MainCanvas/Welcome/Name", "Bambi");
-        Play.Click("MainCanvas/Welcome/Male");
-        Play.Click("MainCanvas/Welcome/Start");
-        Play.Click("MainCanvas/Tutorial/Close");
-    }
 
     /// <summary>Marks every other level as played once, so the giver proposes this one.</summary>
     public static void Offer(string level)
     {
-        foreach (var l in Data.levelData.levels) l.startedTimes = l.name == level ? 0 : 1;
+        foreach (var l in Hud.Data.levelData.levels) l.startedTimes = l.name == level ? 0 : 1;
         Assert.True(Host.Enter("Giver", "Player"));
     }
 
@@ -55,7 +36,7 @@ public class QuestTests
     [Fact]
     public void GiverQuestShowsProgressArrowAndPaysOnWin()
     {
-        Quest.Start();
+        Hud.Start();
         Quest.Offer("levelCoinsDescription");
         Assert.Equal("Collect the coins scattered around the forest.", Play.Text("MainCanvas/Proposal/Text"));
         Assert.Equal(0f, Time.timeScale);
@@ -80,21 +61,21 @@ public class QuestTests
         Assert.Equal("+30", Play.Text("MainCanvas/WinWindow/Coins"));
         Assert.Equal("+60", Play.Text("MainCanvas/WinWindow/Xp"));
         Assert.Equal("30", Play.Text("MainCanvas/Money"));
-        Assert.Equal(60, Quest.Data.skillData.GetPlayerStats().CurrentXp);
+        Assert.Equal(60, Hud.Data.skillData.GetPlayerStats().CurrentXp);
         Assert.Null(Play.Text("MainCanvas/Mission"));
         Assert.Null(Host.Find("Coins(Clone)"));
         Assert.Null(Host.Find("Player/Arrow"));
         Assert.NotNull(Host.Find("Giver2/Billboard"));
         Play.Click("MainCanvas/WinWindow/Close");
         Assert.Null(Host.Find("MainCanvas/WinWindow"));
-        Assert.Equal("", Quest.Errors);
+        Assert.Equal("", Hud.Errors);
     }
 
     [Fact]
     public void GiverProposesTheLeastStartedLevelsAndCountsEachProposal()
     {
-        Quest.Start();
-        var levels = Quest.Data.levelData.levels;
+        Hud.Start();
+        var levels = Hud.Data.levelData.levels;
         foreach (var l in levels) l.startedTimes = 5;
         levels[3].startedTimes = 1;
         levels[8].startedTimes = 1;

@@ -16,7 +16,7 @@ public class WorldTests
     [Fact]
     public void PlayerKillsABotForTheKillLevelAndEatsItsCorpse()
     {
-        Quest.Start();
+        Hud.Start();
         Quest.Accept("levelKillDescription");
         var deer = WaitFor("Deer");
         Host.Enter("Player/Attack1", "Deer");
@@ -29,16 +29,16 @@ public class WorldTests
         Assert.Equal("Animals. Killed: 1/2", Play.Text("MainCanvas/Mission"));
 
         Play.Click("MainCanvas/Eat");
-        Assert.Equal(0, Quest.Data.moneyData.Food);
+        Assert.Equal(0, Hud.Data.moneyData.Food);
         Host.Enter("Deer/Corpse", "Player");
         Play.Click("MainCanvas/Eat");
-        Assert.Equal(1, Quest.Data.moneyData.Food);
+        Assert.Equal(1, Hud.Data.moneyData.Food);
         Assert.False(deer.activeSelf);
 
         var berry = WaitFor("Berry");
         Host.Enter("Berry", "Player");
         Play.Click("MainCanvas/Eat");
-        Assert.Equal(2, Quest.Data.moneyData.Food);
+        Assert.Equal(2, Hud.Data.moneyData.Food);
         Host.Run(0.2f);
         Assert.False(berry.activeSelf);
     }
@@ -46,7 +46,7 @@ public class WorldTests
     [Fact]
     public void WolfLeftNextToThePlayerKillsItAndTheQuestIsLost()
     {
-        Quest.Start();
+        Hud.Start();
         Quest.Accept("levelKillSpecialDescription");
         Host.Run(10f);
         Assert.InRange(Quest.Player.Health, 1, 19);
@@ -62,7 +62,7 @@ public class WorldTests
     [Fact]
     public void BotsSpawnAroundThePlayerAndGoBackWhenItIsFar()
     {
-        Quest.Start();
+        Hud.Start();
         var village = new System.Collections.Generic.List<Bot>();
         GameState.instance.villageController.Spawned += b =>
         {
@@ -80,7 +80,7 @@ public class WorldTests
     [Fact]
     public void SoundPlaysAClipByNameOnTheFirstIdleSource()
     {
-        Quest.Start();
+        Hud.Start();
         var sources = Enumerable.Range(0, 3).Select(i => Host.Find("Sound/Source" + i).GetComponent<AudioSource>()).ToArray();
         SoundController.Instance.Play("coin");
         SoundController.Instance.Play("hit1", 1f, 2f);
@@ -99,7 +99,7 @@ public class WorldTests
     [Fact]
     public void MessagesFadeOutAndTheSunFlareTurns()
     {
-        Quest.Start();
+        Hud.Start();
         var message = Host.Find("MainCanvas").transform.Find("Message").GetComponent<GUITextFadeOut>();
         var flare = Host.Find("Sun/Flare").transform;
         var turned = flare.rotation;

@@ -17,12 +17,10 @@ namespace VallaTra.Data
 
         public void Load()
         {
-            int i = 0;
-            foreach (UpgradeData.UpgradeInfo info in Data)
+            for (int i = 0; i < Data.Count; i++)
             {
                 // Throws if the save holds fewer entries than the current upgrade count.
-                info.CurrentUpgradeLevel = upgradeLevels[i];
-                i++;
+                Data.upgrades[i].CurrentUpgradeLevel = upgradeLevels[i];
             }
         }
 
@@ -37,11 +35,9 @@ namespace VallaTra.Data
         public void Save()
         {
             upgradeLevels = new int[Data.Count];
-            int i = 0;
-            foreach (UpgradeData.UpgradeInfo info in Data)
+            for (int i = 0; i < Data.Count; i++)
             {
-                upgradeLevels[i] = info.CurrentUpgradeLevel;
-                i++;
+                upgradeLevels[i] = Data.upgrades[i].CurrentUpgradeLevel;
             }
         }
     }

@@ -62,18 +62,21 @@ namespace UnityEngine
             for (int i = 0; i < n; i++) Step();
         }
 
-        public static GameObject Find(string path)
+        // "Name#n" picks the n-th active object of that name among its siblings (the start program shows
+        // repeated names so); a plain name tries each object of that name in turn.
+        public static GameObject Find(string path) => Walk(Engine.Roots().ConvertAll(r => r.tr), path.Split('/'), 0);
+        static GameObject Walk(List<Transform> level, string[] parts, int i)
         {
-            var parts = path.Split('/');
-            foreach (var r in Engine.Roots())
-                if (r.activeSelfF && r.name == parts[0]) { var g = Walk(r, parts, 1); if (g != null) return g; }
-            return null;
-        }
-        static GameObject Walk(GameObject g, string[] parts, int i)
-        {
-            if (i == parts.Length) return g;
-            foreach (var k in g.tr.kids)
-                if (k.go.activeSelfF && k.go.name == parts[i]) { var r = Walk(k.go, parts, i + 1); if (r != null) return r; }
+            string name = parts[i];
+            int h = name.LastIndexOf('#'), want = 0;
+            if (h > 0 && int.TryParse(name.Substring(h + 1), out want)) name = name.Substring(0, h);
+            foreach (var k in level)
+            {
+                if (!k.go.activeSelfF || k.go.name != name) continue;
+                if (want > 1) { want--; continue; }
+                var r = i + 1 == parts.Length ? k.go : Walk(k.kids, parts, i + 1);
+                if (r != null || want == 1) return r;
+            }
             return null;
         }
         public static string PathOf(GameObject go)
