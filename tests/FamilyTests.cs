@@ -43,6 +43,7 @@ public class FamilyTests
         Assert.Equal(0f, Time.timeScale);
         Assert.Equal(new[] { "Bambi", "Consort" }, new[] { 1, 2 }.Select(i => Hud.TextIn(List, i, "Name/Text")));
         for (int i = 0; i < 10; i++) Hud.ClickIn(List, 2, "Feed");
+        Assert.Equal("level up!", Play.Text("MainCanvas/OpenFamily/LevelUp/Text"));
         Assert.StartsWith("Consort: ", Play.Text("MainCanvas/Message/Text"));
         Assert.Equal(("2", "0/150", "1"), (Hud.TextIn(List, 2, "Level"), Hud.TextIn(List, 2, "Xp"), Hud.TextIn(List, 2, "Points")));
         Assert.Equal(2, Hud.Data.moneyData.Food);

@@ -15,6 +15,8 @@ public class SaveTests
         Hud.ClickIn("MainCanvas/Shop/List", 2, "Buy");
         Play.Click("MainCanvas/Shop/Close");
         Assert.Equal("40", Play.Text("MainCanvas/Money"));
+        Play.Click("MainCanvas/OpenFamily");
+        Host.Type("MainCanvas/Family/List/Member(Clone)/Name", "Luna");
         Assert.Equal("", Hud.Errors);
 
         Hud.Start(dir);
@@ -25,8 +27,15 @@ public class SaveTests
         Assert.Equal("1", Hud.TextIn("MainCanvas/Shop/List", 2, "Level"));
         Play.Click("MainCanvas/Shop/Close");
         Play.Click("MainCanvas/OpenFamily");
-        Assert.Equal("Bambi", Play.Text("MainCanvas/Family/List/Member(Clone)/Name/Text"));
+        Assert.Equal("Luna", Play.Text("MainCanvas/Family/List/Member(Clone)/Name/Text"));
         Assert.Equal("female", Play.Text("MainCanvas/Family/List/Member(Clone)/Female"));
+        Play.Click("MainCanvas/Family/Close");
+        Host.Run(1.1f);
+        Play.Click("MainCanvas/FreePrize/Get");
+        var money = Play.Text("MainCanvas/Money");
+
+        Hud.Start(dir);
+        Assert.Equal(money, Play.Text("MainCanvas/Money"));
         Assert.Equal("", Hud.Errors);
     }
 

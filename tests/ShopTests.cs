@@ -25,6 +25,10 @@ public class ShopTests
         Assert.Equal("40", Play.Text("MainCanvas/Money"));
         Hud.Start(dir);
         Assert.Equal("40", Play.Text("MainCanvas/Money"));
+        Play.Click("MainCanvas/OpenShop");
+        Play.Click("MainCanvas/Shop/Reward");
+        Hud.Start(dir);
+        Assert.Equal("80", Play.Text("MainCanvas/Money"));
         Assert.Equal("", Hud.Errors);
     }
 
@@ -108,6 +112,11 @@ public class ShopTests
         Assert.Null(Host.Find("MainCanvas/Customization"));
         Assert.Equal(1f, Time.timeScale);
         Assert.Same(data.skins[1].playerSkin, Host.Find("Player/Model").GetComponent<SkinnedMeshRenderer>().material.GetTexture("_MainTex"));
+        Play.Click("MainCanvas/Customize");
+        Play.Click(Custom + "Skin/Right");
+        Play.Click(Custom + "Close");
+        Play.Click("MainCanvas/Customize");
+        Assert.Null(Host.Find(Custom + "Skin/Buy"));
         Assert.Equal("", Hud.Errors);
     }
 

@@ -16,7 +16,7 @@ public class WorldTests
     [Fact]
     public void PlayerKillsABotForTheKillLevelAndEatsItsCorpse()
     {
-        Hud.Start();
+        var dir = Hud.Start();
         Quest.Accept("levelKillDescription");
         var deer = WaitFor("Deer");
         Host.Enter("Player/Attack1", "Deer");
@@ -41,6 +41,8 @@ public class WorldTests
         Assert.Equal(2, Hud.Data.moneyData.Food);
         Host.Run(0.2f);
         Assert.False(berry.activeSelf);
+        Hud.Start(dir);
+        Assert.Equal(2, Hud.Data.moneyData.Food);
     }
 
     [Fact]

@@ -311,6 +311,7 @@ namespace VallaTra.Family
                     character.Name = s;
                     // Shows the newly accepted name.
                     nameText.text = s;
+                    Singleton<GameData>.Instance.saveData.Save();
                 }
                 else
                 {

@@ -98,12 +98,41 @@ namespace VallaTra.Family
             data = Singleton<GameData>.Instance.skillData;
             saveData = Singleton<GameData>.Instance.saveData;
             familyElements = new List<GameObject>();
+            data.characters.Added += ListenLevelUps;
+            ListenLevelUps();
 
             closeChangeSkinMenu.onClick.AddListener(delegate {
                 familyChangeSkinObj.SetActive(false);
                 // Rebuilds the rows so the avatars show any skin changed in the submenu.
                 FillContainerWithData();
             });
+        }
+
+        private void OnDestroy()
+        {
+            data.characters.Added -= ListenLevelUps;
+            foreach (CharacterSkills character in data.characters)
+            {
+                character.LevelChanged -= ShowLevelUpMark;
+            }
+        }
+
+        /// <summary>
+        /// Every member's level up shows the mark, members who join later too. The handler is
+        /// removed first, so a member already listened to is not counted twice.
+        /// </summary>
+        private void ListenLevelUps()
+        {
+            foreach (CharacterSkills character in data.characters)
+            {
+                character.LevelChanged -= ShowLevelUpMark;
+                character.LevelChanged += ShowLevelUpMark;
+            }
+        }
+
+        private void ShowLevelUpMark(int level)
+        {
+            levelUpMark.SetActive(true);
         }
 
         internal void ChangeSkinFor(CharacterSkills character)

@@ -43,6 +43,7 @@ namespace VallaTra.Game
                 moneyData.Food++;
             }
             food.Eaten();
+            Singleton<GameData>.Instance.saveData.Save();
         }
     }
 }

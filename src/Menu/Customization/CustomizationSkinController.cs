@@ -71,7 +71,7 @@ namespace VallaTra.Menu.Customization {
                 EnableMenu(false); 
                 
                 gameTime.Resume();
-                currentIndexSkin = data.skinCurrentIndex;
+                ChangeSkin(data.skinCurrentIndex);
                 customizationRect.localScale = Vector3.zero;
                 customizationRect.DOScale(1, 0.5f).SetUpdate(true).SetDelay(0.3f);
 

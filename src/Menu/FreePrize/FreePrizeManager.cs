@@ -119,6 +119,8 @@ namespace VallaTra.Menu.FreePrize
             // bounds.
             int prize = UnityEngine.Random.Range(minPrize, maxPrize);
             Singleton<GameData>.Instance.moneyData.Money += prize;
+            // Saved at once, as the claim time is, so the prize survives a quit.
+            Singleton<GameData>.Instance.saveData.Save();
             prizeText.text = prize.ToString();
         }
     }

@@ -101,6 +101,7 @@ namespace VallaTra.Menu.Upgrades
                     multiplier = 1;
                 }
                 Singleton<GameData>.Instance.moneyData.Money += 40 * multiplier;
+                saveData.Save();
             });
         }
 
@@ -145,6 +146,7 @@ namespace VallaTra.Menu.Upgrades
             }
             reward.SetReward(delegate {
                 Singleton<GameData>.Instance.moneyData.Money += 40 * multiplier;
+                saveData.Save();
             });
         }
         internal static void Buy(int price)
