@@ -113,15 +113,47 @@ public class MiniGameTests
         Assert.Equal("You lost the game.", Play.Text("MainCanvas/LoseWindow/Text"));
     }
 
+    const string Tiles = "CubeGame(Clone)/Canvas/Tiles/";
+
     [Fact]
-    public void CubeGameStartsItsRoundAfterTheCountdown()
+    public void CubeClimbsTheLitTilesTakesTheCoinsAndWins()
     {
         StartGame("levelCubeDescription", "CubeGame(Clone)");
-        var manager = Object.FindObjectOfType<VallaTra.Data.Levels.CubeUp.GameManager>();
-        Assert.False(manager.isGameStartedFirstTime);
         Host.Run(4f);
-        Assert.True(manager.isGameStartedFirstTime);
-        Assert.Equal(10, manager.coins);
-        Assert.Equal(1, manager.level);
+        Assert.Equal("0/5", Play.Text("CubeGame(Clone)/Canvas/Score"));
+        for (int i = 1; i <= 4; i++)
+        {
+            Assert.NotNull(Host.Find(Tiles + "Tile#" + i + "/Lit"));
+            Play.Click(Tiles + "Tile#" + i);
+            Assert.Equal(Host.Find(Tiles + "Tile#" + i).transform.position, Host.Find("CubeGame(Clone)/Cube").transform.position);
+            Assert.Equal(i % 2 == 1, Host.Find(Tiles + "Tile#" + (i + 1) + "/Coin(Clone)") != null);
+        }
+        Assert.Null(Host.Find(Tiles + "Tile#4/Lit"));
+        Assert.Equal("4/5", Play.Text("CubeGame(Clone)/Canvas/Score"));
+        Assert.Equal("12", Play.Text("CubeGame(Clone)/Canvas/Coins"));
+        Play.Click(Tiles + "Tile#5");
+        MainGameBack();
+        Assert.Equal("+40", Play.Text("MainCanvas/WinWindow/Coins"));
+    }
+
+    [Fact]
+    public void WrongTileShakesTheCameraLosesAndRestartPlaysAFreshRound()
+    {
+        StartGame("levelCubeDescription", "CubeGame(Clone)");
+        Host.Run(4f);
+        Play.Click(Tiles + "Tile#1");
+        Play.Click(Tiles + "Tile#3");
+        Play.Click(Tiles + "Tile#2");
+        Assert.Equal("1/5", Play.Text("CubeGame(Clone)/Canvas/Score"));
+        Assert.NotEqual(Vector3.zero, Host.Find("CubeGame(Clone)/CameraHolder/Camera").transform.localPosition);
+        Host.Run(0.5f);
+        MainGameBack();
+        Assert.Equal("You lost the game.", Play.Text("MainCanvas/LoseWindow/Text"));
+        Play.Click("MainCanvas/LoseWindow/Restart");
+        Host.Run(0.3f);
+        Play.Click("CubeGame(Clone)/Canvas/Start");
+        Host.Run(4f);
+        Assert.Equal("0/5", Play.Text("CubeGame(Clone)/Canvas/Score"));
+        Assert.NotNull(Host.Find(Tiles + "Tile#1/Lit"));
     }
 }

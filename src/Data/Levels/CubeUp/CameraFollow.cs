@@ -9,10 +9,28 @@ namespace VallaTra.Data.Levels.CubeUp
     public class CameraFollow : MonoBehaviour
     {
         /// <summary>
-        /// Readies this part for a new round.
+        /// Where the camera stays from the cube.
+        /// </summary>
+        public Vector3 offset;
+
+        private GameManager gameManager;
+
+        private void Awake()
+        {
+            gameManager = GetComponentInParent<GameManager>();
+        }
+
+        /// <summary>
+        /// Readies this part for a new round: the camera goes to its place beside the cube.
         /// </summary>
         public void Init()
         {
+            LateUpdate();
+        }
+
+        private void LateUpdate()
+        {
+            transform.position = gameManager.cubeController.transform.position + offset;
         }
     }
 }
