@@ -8,7 +8,8 @@ using UnityEngine;
 /// <summary>
 /// Does Unity's part: loads the "menu" scene, then reads one command a line on standard input and
 /// delivers it as the engine would (a click, typed text, a trigger enter/exit, time passing). After
-/// each command a few frames run and the texts that appeared, changed or went away are printed.
+/// each command a few frames run and the texts and pictures that appeared, changed or went away are
+/// printed, and the sounds that began.
 /// </summary>
 public static class Program
 {
@@ -22,6 +23,8 @@ public static class Program
         Console.WriteLine(Help);
         Console.WriteLine("progress is kept in " + dir);
         Host.Reset(dir);
+        // Unity seeds Random anew at each start; the host's fixed seed is for the tests.
+        UnityEngine.Random.InitState(Environment.TickCount);
         Scenes.RegisterAll();
         Host.LoadScene("menu");
         Host.Run(0.1f);
@@ -87,6 +90,7 @@ public static class Program
                 if (a.Count != 3) return "usage: " + a[0] + " TRIGGER_PATH COLLIDER_PATH";
                 if (Host.Find(a[2]) == null) return "no active object at " + a[2];
                 ok = a[0] == "enter" ? Host.Enter(a[1], a[2]) : Host.Exit(a[1], a[2]);
+                if (!ok) return "no active trigger at " + a[1];
                 break;
             case "wait":
                 if (a.Count != 2 || !float.TryParse(a[1], NumberStyles.Float, CultureInfo.InvariantCulture, out var s) || s < 0) return "usage: wait SECONDS";
@@ -103,8 +107,9 @@ public static class Program
     }
 
     /// <summary>
-    /// Every enabled Text on an active object, in hierarchy order, by path. An object whose name an
-    /// earlier active sibling already has gets "#2", "#3"... after its name, as paths given to commands may.
+    /// Every enabled Text on an active object, and the sprite of every enabled Image that has one as
+    /// "[name]", in hierarchy order, by path. An object whose name an earlier active sibling already
+    /// has gets "#2", "#3"... after its name, as paths given to commands may.
     /// </summary>
     static Dictionary<string, string> Texts()
     {
@@ -125,17 +130,19 @@ public static class Program
             var path = prefix + g.name + (seen[g.name] > 1 ? "#" + seen[g.name] : "");
             var t = g.GetComponent<Text>();
             if (t != null && t.enabled) d[path] = t.text;
+            var i = g.GetComponent<Image>();
+            if (i != null && i.enabled && i.overrideSprite != null) d[path] = "[" + i.overrideSprite.name + "]";
             var kids = new List<GameObject>();
             foreach (Transform k in g.transform) kids.Add(k.gameObject);
             Walk(kids, path + "/", d);
         }
     }
 
-    /// <summary>The audio sources playing now, by path: what the speakers would give out.</summary>
+    /// <summary>The audio sources playing now, by path, with the clip each plays: what the speakers would give out.</summary>
     static HashSet<string> Playing()
     {
         var r = new HashSet<string>();
-        foreach (var a in UnityEngine.Object.FindObjectsOfType<AudioSource>()) if (a.isPlaying) r.Add(Host.PathOf(a.gameObject));
+        foreach (var a in UnityEngine.Object.FindObjectsOfType<AudioSource>()) if (a.isPlaying) r.Add(Host.PathOf(a.gameObject) + ": " + a.playingClip.name);
         return r;
     }
 

@@ -137,19 +137,19 @@ public class ShopTests
     }
 
     [Fact]
-    public void BoughtHatStaysOnThePreviewAndCountsForAchievements()
+    public void BoughtHatIsWornByThePlayerAndCountsForAchievements()
     {
         Hud.Start();
         Hud.SetMoney(60);
         Play.Click("MainCanvas/Customize");
         Play.Click(Custom + "Hat/Right");
-        Assert.Equal("hat: Crown", Play.Text("Preview/Head/Crown(Clone)/Label"));
+        Assert.Equal("hat: Crown", Play.Text("Player/CG/Pelvis/Spine/Spine1/Spine2/Neck/Head/Crown(Clone)/Label"));
         Play.Click(Custom + "Hat/Buy");
         Assert.Equal(0, Hud.Data.moneyData.Money);
         Assert.True(Hud.Data.achievementData.achievements.First(a => a.name == "achHat").completed);
         Play.Click(Custom + "Close");
         Assert.Equal(1, Hud.Data.customiztionData.hatCurrentIndex);
-        Assert.NotNull(Host.Find("Preview/Head/Crown(Clone)"));
+        Assert.NotNull(Host.Find("Player/CG/Pelvis/Spine/Spine1/Spine2/Neck/Head/Crown(Clone)"));
     }
 
     [Theory]

@@ -54,6 +54,7 @@ namespace UnityEngine
             foreach (var b in snap)
                 if (b.hooks.LateUpdate != null && !b.destroyed && b.enabledCalled && b.started) Engine.Call(b, b.hooks.LateUpdate);
             Engine.ProcessDestroys();
+            Engine.Render();
         }
 
         public static void Run(float seconds)
@@ -133,13 +134,14 @@ namespace UnityEngine
 
         public static bool Enter(string triggerPath, string colliderPath) => Trigger(triggerPath, colliderPath, true);
         public static bool Exit(string triggerPath, string colliderPath) => Trigger(triggerPath, colliderPath, false);
-        // Unity sends trigger messages to the trigger object's scripts even when they are disabled.
+        // Unity sends trigger messages to the trigger object's scripts even when they are disabled, but none while the
+        // trigger's collider is disabled.
         static bool Trigger(string triggerPath, string colliderPath, bool enter)
         {
             var trig = Find(triggerPath);
             var other = Find(colliderPath);
             var col = other?.GetComponent<Collider>() ?? other?.GetComponentInChildren<Collider>();
-            if (trig == null || col == null) return false;
+            if (trig == null || col == null || trig.GetComponent<Collider>()?.enabled == false) return false;
             foreach (var c in trig.comps.ToArray())
                 if (c is Behaviour b && !b.destroyed)
                     Engine.Call(b, enter ? b.hooks.OnTriggerEnter : b.hooks.OnTriggerExit, col);

@@ -149,6 +149,7 @@ namespace UnityEngine
         public bool enabled = true;
         public Material[] sharedMaterials = new Material[0];
         [NonSerialized] bool instanced;
+        [NonSerialized] internal bool seen;
         public Material sharedMaterial { get => sharedMaterials.Length > 0 ? sharedMaterials[0] : null; set => sharedMaterials = new[] { value }; }
         public Material[] materials
         {
@@ -224,11 +225,14 @@ namespace UnityEngine
         public bool loop, mute, playOnAwake = true;
         [NonSerialized] double end = -1;
         [NonSerialized] bool looping;
+        [NonSerialized] AudioClip last;
         double Dur(AudioClip c) => c == null ? 0 : c.length / Math.Max(Math.Abs(pitch), 0.01f);
         public bool isPlaying => isActiveAndEnabled && (looping || Engine.unscaledTime < end);
-        public void Play() { if (clip == null) return; looping = loop; end = Engine.unscaledTime + Dur(clip); }
+        /// <summary>Not Unity's: the clip this source last started (by Play or PlayOneShot) while it plays, else null; the start program names it.</summary>
+        public AudioClip playingClip => isPlaying ? last : null;
+        public void Play() { if (clip == null) return; looping = loop; end = Engine.unscaledTime + Dur(clip); last = clip; }
         public void PlayOneShot(AudioClip c) => PlayOneShot(c, 1f);
-        public void PlayOneShot(AudioClip c, float volumeScale) { if (c != null) end = Math.Max(end, Engine.unscaledTime + Dur(c)); }
+        public void PlayOneShot(AudioClip c, float volumeScale) { if (c != null) { end = Math.Max(end, Engine.unscaledTime + Dur(c)); last = c; } }
         public void Stop() { looping = false; end = -1; }
         void OnEnable() { if (playOnAwake && clip != null) Play(); }
         void OnDisable() => Stop();

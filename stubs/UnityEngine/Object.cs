@@ -57,7 +57,7 @@ namespace UnityEngine
 
     sealed class Hooks
     {
-        public MethodInfo Awake, OnEnable, Start, Update, LateUpdate, OnDisable, OnDestroy, OnTriggerEnter, OnTriggerExit, OnMouseUp;
+        public MethodInfo Awake, OnEnable, Start, Update, LateUpdate, OnDisable, OnDestroy, OnTriggerEnter, OnTriggerExit, OnMouseUp, OnBecameVisible, OnBecameInvisible;
     }
 
     static partial class Engine
@@ -168,6 +168,20 @@ namespace UnityEngine
         {
             b.started = true;
             if (Call(b, b.hooks.Start) is IEnumerator e && b is MonoBehaviour mb) mb.StartCoroutine(e);
+        }
+
+        // As Unity's culling when a frame is drawn: an active, enabled renderer counts as seen, and the scripts on its object
+        // get OnBecameVisible when it comes on and OnBecameInvisible when it goes off.
+        internal static void Render()
+        {
+            foreach (var g in all.ToArray())
+                foreach (var c in g.comps.ToArray())
+                    if (c is Renderer r && !g.destroyed && r.seen != (r.enabled && g.activeInHierarchy))
+                    {
+                        r.seen = !r.seen;
+                        foreach (var s in g.comps.ToArray())
+                            if (s is Behaviour b && !b.destroyed) Call(b, r.seen ? b.hooks.OnBecameVisible : b.hooks.OnBecameInvisible);
+                    }
         }
 
         // ---- finding ----
