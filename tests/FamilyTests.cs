@@ -94,6 +94,18 @@ public class FamilyTests
         Assert.Equal((level, xp, points, level - 1), (c.Level, c.CurrentXp, c.SkillPointsAvailable, levelEvents));
     }
 
+    [Fact]
+    public void PastTheTableEachLevelCostsOneMoreStepOfTheLastEntry()
+    {
+        var c = new CharacterSkills("Rex", CharType.Consort, Gender.Male);
+        LevelUp(c, 20);
+        Assert.Equal(6900, c.NeedXpForLevelUp);
+        c.AddXp(1);
+        Assert.Equal((20, 1), (c.Level, c.CurrentXp));
+        LevelUp(c, 21);
+        Assert.Equal(13800, c.NeedXpForLevelUp);
+    }
+
     [Theory]
     [InlineData(1, 2, 60f)]
     [InlineData(2, 10, 50f)]

@@ -13,8 +13,7 @@ namespace VallaTra.Game
         private LayerMask skipToIntersectionToLayer;
 
         /// <summary>
-        /// Unlike the base version, a failing second check ends the search at once with null
-        /// instead of trying another point.
+        /// A point that fails the second check is skipped and another one is tried.
         /// </summary>
         protected override Vector3? FindPositionForSpawn()
         {
@@ -36,7 +35,7 @@ namespace VallaTra.Game
                     // same raycastMask, and reuses hit for its result.
                     if (!Physics.Raycast(hit.point, -Vector3.up, out hit, 100, raycastMask))
                     {
-                        return null;
+                        continue;
                     }
                     // Returns the lower hit point, so the spawn sits on the surface found beneath
                     // the first one.
@@ -44,7 +43,6 @@ namespace VallaTra.Game
                     {
                         return hit.point;
                     }
-                    return null;
                 }
             }
             return null;

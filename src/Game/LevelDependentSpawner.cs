@@ -52,9 +52,18 @@ namespace VallaTra.Game
         }
 
         /// <summary>
-        /// Handlers are removed on disable but added only in Start, so enabling again does not
-        /// resubscribe.
+        /// Start adds the handlers the first time; enabling again adds back what OnDisable removed.
         /// </summary>
+        private void OnEnable()
+        {
+            if (skillData != null)
+            {
+                skillData.characters.Added += ChangeBots;
+                skillData.characters.Removed += ChangeBots;
+                ChangeBots();
+            }
+        }
+
         private void OnDisable()
         {
             skillData.characters.Added -= ChangeBots;

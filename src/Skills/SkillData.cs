@@ -150,15 +150,15 @@ namespace VallaTra.Skills
             }
             
             /// <summary>
-            /// Below level 20 the value comes from the table. Above that it grows in steps of the
-            /// last entry, so level 22 needs 6900 + 1*6900 = 13800.
+            /// Below level 20 the value comes from the table. From there on it grows in steps of the
+            /// last entry, so level 20 needs 6900 and level 22 needs 6900 + 2*6900 = 20700.
             /// </summary>
             public int NeedXpForLevelUp {
                 get {
                     if (level < MAX_LEVEL_DETERMINED_IN_TABLE) {
                         return LevelXpTable[level];
                     } else {
-                        return LevelXpTable[19] + ((level - MAX_LEVEL_DETERMINED_IN_TABLE - 1) * LevelXpTable[19]);
+                        return LevelXpTable[19] + ((level - MAX_LEVEL_DETERMINED_IN_TABLE) * LevelXpTable[19]);
                     }
                 }
             }

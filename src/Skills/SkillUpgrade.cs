@@ -30,7 +30,8 @@ namespace VallaTra.Skills {
         public float FemaleMaxScale => femaleMaxScale;
 
         public void Setup(SkillData.CharacterSkills skills) {
-            // Runs only once, so event handlers are never added twice.
+            // Runs only once, so event handlers are never added twice; OnEnable adds them again
+            // after a disable.
             if (setuped == true) return;
             this.skills = skills;
             skills.SkillPointsChanged += SetupUpgrades;
@@ -83,6 +84,17 @@ namespace VallaTra.Skills {
                 } else if (skills.gender == SkillData.Gender.Male) {
                 }
             }            
+        }
+
+        /// <summary>
+        /// Subscribes again to what OnDisable removed, once Setup has run.
+        /// </summary>
+        void OnEnable() {
+            if (setuped) {
+                skills.SkillPointsChanged += SetupUpgrades;
+                skills.XpChanged += SetSize;
+                UpgradeController.Upgraded += SetupUpgrades;
+            }
         }
 
         /// <summary>

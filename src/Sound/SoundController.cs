@@ -38,7 +38,6 @@ namespace VallaTra.Sound
                     soundDictionary.TryGetValue(sound, out clip);
                     if (clip != null)
                     {
-                        // The pitch stays on that source for later calls of the other overload.
                         sources[i].pitch = pitch;
                         sources[i].PlayOneShot(clip, volume);
                     }
@@ -53,6 +52,8 @@ namespace VallaTra.Sound
             {
                 if (!sources[i].isPlaying)
                 {
+                    // Normal pitch, whatever the last call by name left on this source.
+                    sources[i].pitch = 1;
                     sources[i].PlayOneShot(clip, volume);
                     break;
                 }

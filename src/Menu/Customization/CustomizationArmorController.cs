@@ -37,8 +37,13 @@ namespace VallaTra.Menu.Customization
             if (data.armor[hatNum] != null && data.armor[hatNum].material != null)
             {
                 spotsTransform.gameObject.SetActive(true);
-                // A new Material copy each time, so changes here do not touch the shared asset.
-                if (magicRenderer != null) magicRenderer.material = new Material(data.armor[hatNum].material);
+                // A new Material copy each time, so changes here do not touch the shared asset; the
+                // previous copy is destroyed.
+                if (magicRenderer != null)
+                {
+                    Destroy(magicRenderer.material);
+                    magicRenderer.material = new Material(data.armor[hatNum].material);
+                }
             }
         }
 

@@ -88,7 +88,8 @@ namespace VallaTra.Menu.Customization
         }
 
         /// <summary>
-        /// Runs until stopped; turns each frame by a timestep times rotationSpeed in degrees.
+        /// Runs until stopped; turns each frame by that frame's unscaled time times rotationSpeed in
+        /// degrees, so the speed does not depend on the frame rate and the paused menu still turns.
         /// </summary>
         private IEnumerator StartRotation(Rotate direction)
         {
@@ -96,9 +97,7 @@ namespace VallaTra.Menu.Customization
             {
                 while(true)
                 {
-                    // Uses the unscaled fixed timestep, so this direction keeps turning while time
-                    // is paused.
-                    rotationObj.Rotate(Vector3.up, Time.fixedUnscaledDeltaTime * rotationSpeed);
+                    rotationObj.Rotate(Vector3.up, Time.unscaledDeltaTime * rotationSpeed);
                     yield return null;
                 }
             }
@@ -106,9 +105,7 @@ namespace VallaTra.Menu.Customization
             {
                 while (true)
                 {
-                    // Uses the scaled fixed timestep, so at time scale 0 this direction does not
-                    // move.
-                    rotationObj.Rotate(Vector3.up, -Time.fixedDeltaTime * rotationSpeed);
+                    rotationObj.Rotate(Vector3.up, -Time.unscaledDeltaTime * rotationSpeed);
                     yield return null;
                 }
             }

@@ -21,6 +21,11 @@ namespace VallaTra.Menu.Customization {
         /// </summary>
         protected override void InstantiateDress(int hatNum) {
             if (instantiatedDress != null) {
+                // The hat's material copy goes with it.
+                MeshRenderer hatRenderer = instantiatedDress.GetComponentInChildren<MeshRenderer>();
+                if (hatRenderer != null) {
+                    Destroy(hatRenderer.material);
+                }
                 Destroy(instantiatedDress);
             }
             if (data.hats[hatNum] != null && data.hats[hatNum].obj != null) {

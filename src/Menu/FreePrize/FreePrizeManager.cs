@@ -4,6 +4,7 @@ using VallaTra.Utils;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -32,15 +33,16 @@ namespace VallaTra.Menu.FreePrize
             get
             {
                 // With nothing saved the last reward counts as one hour ago, so the prize is ready
-                // on a first start. The saved value is written and read with the current culture's
-                // format.
+                // on a first start. The saved value is written and read in the invariant culture,
+                // so a change of the device's locale still reads it.
                 return DateTime.Parse(
-                    PlayerPrefs.GetString("freePrize", DateTime.Now.Subtract(TimeSpan.FromHours(1)).ToString()));
+                    PlayerPrefs.GetString("freePrize", DateTime.Now.Subtract(TimeSpan.FromHours(1)).ToString(CultureInfo.InvariantCulture)),
+                    CultureInfo.InvariantCulture);
             }
 
             set
             {
-                PlayerPrefs.SetString("freePrize", value.ToString());
+                PlayerPrefs.SetString("freePrize", value.ToString(CultureInfo.InvariantCulture));
             }
         }
 
@@ -115,6 +117,8 @@ namespace VallaTra.Menu.FreePrize
         {
             rewardObject.SetActive(true);
             LastReward = DateTime.Now;
+            // Off at once, so a second tap before the next timer tick gets no second prize.
+            getRewardButton.interactable = false;
             // The integer Range excludes maxPrize, so the prize is 20 to 59 with the default
             // bounds.
             int prize = UnityEngine.Random.Range(minPrize, maxPrize);
