@@ -1,5 +1,7 @@
+using System.Linq;
 using MalbersAnimations;
 using UnityEngine;
+using UnityEngine.AI;
 using VallaTra.Data.Levels;
 using Xunit;
 
@@ -122,6 +124,19 @@ public class LevelTests
     }
 
     [Fact]
+    public void TheCompanionDiesOfItsWoundsAndThenStaysOutOfFights()
+    {
+        Hud.Start();
+        Quest.Accept("levelKillDescription");
+        var companion = Host.Find("Companion(Clone)").GetComponent<QuestBotFollower>();
+        for (int i = 0; i < 20 && !companion.IsDead; i++) Do("*Companion(Clone)");
+        Assert.True(companion.IsDead);
+        Do("*Hunt(Clone)/Boar");
+        Host.Run(2f);
+        Assert.True(companion.GetComponent<NavMeshAgent>().isStopped);
+    }
+
+    [Fact]
     public void RaceCountsDownHoldsInputAndTakesCheckpointsInOrder()
     {
         Hud.Start();
@@ -152,6 +167,11 @@ public class LevelTests
     public void RaceIsLostWhenARivalArrivesFirst()
     {
         Hud.Start();
+        // a second rival on the same line arrives in the same frame: the quest is lost once
+        var race = Hud.Data.levelData.levels.Single(l => l.description == "levelRaceDescription").levelPrefabs[0].GetComponent<RaceQuest>();
+        var twin = Object.Instantiate(race.contestants[0].gameObject, race.transform);
+        race.contestants = new[] { race.contestants[0], twin.GetComponent<RaceContestant>() };
+        race.contestantPos = new[] { race.contestantPos[0], race.contestantPos[0] };
         Quest.Accept("levelRaceDescription");
         Host.Run(4f);
         Host.Enter("Race(Clone)/P1", "Player");
@@ -160,6 +180,7 @@ public class LevelTests
         Host.Run(8f);
         Assert.Equal("Someone else finished first.", Play.Text("MainCanvas/LoseWindow/Text"));
         Assert.Null(Host.Find("Race(Clone)"));
+        Assert.NotNull(Host.Find("MainCanvas/LoseWindow/Restart"));
         Play.Click("MainCanvas/LoseWindow/Continue");
         Assert.Null(Host.Find("MainCanvas/LoseWindow"));
         Assert.Equal(1f, Time.timeScale);

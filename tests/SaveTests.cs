@@ -113,6 +113,30 @@ public class SaveTests
     }
 
     [Fact]
+    public void ASaveFromBeforeAnUpdateAddedEntriesStillLoads()
+    {
+        var dir = Hud.Start();
+        var d = Hud.Data;
+        d.homeData.improvements[1].bought = true;
+        d.levelData.levels[4].startedTimes = 3;
+        d.upgradeData.upgrades[3].CurrentUpgradeLevel = 2;
+        d.customiztionData.hats[1].bought = true;
+        d.homeData.improvements = d.homeData.improvements.Take(2).ToArray();
+        d.levelData.levels = d.levelData.levels.Take(5).ToArray();
+        d.upgradeData.upgrades = d.upgradeData.upgrades.Take(4).ToArray();
+        d.customiztionData.hats = d.customiztionData.hats.Take(2).ToArray();
+        d.saveData.Save();
+
+        Hud.Start(dir);
+        d = Hud.Data;
+        Assert.Equal(new[] { false, true, false, false, false }, d.homeData.improvements.Select(i => i.bought));
+        Assert.Equal(new[] { 0, 0, 0, 0, 3, 0 }, d.levelData.levels.Take(6).Select(l => l.startedTimes));
+        Assert.Equal(new[] { 0, 0, 0, 2, 0 }, d.upgradeData.upgrades.Select(u => u.CurrentUpgradeLevel));
+        Assert.Equal(new[] { true, true, false }, d.customiztionData.hats.Select(h => h.bought));
+        Assert.Equal("", Hud.Errors);
+    }
+
+    [Fact]
     public void FirstStartAsksNameAndSexThenShowsTheTutorialOnce()
     {
         var dir = Play.Start("game");

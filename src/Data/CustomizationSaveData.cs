@@ -28,8 +28,7 @@ namespace VallaTra.Data {
 		public void Load() {
 			Data.firstLaunch = firstLaunch;
             Data.showTutorial = showTutorial;
-            // Each saved array must be at least as long as its live item array, or the load loop
-            // throws. Adding new items to the data will break loading of older saves.
+            // Items added to the data after the save was written load as unbought.
             LoadArray(ref boughtMount, Data.mount);
 			LoadBabySkins(ref babyBoughtSkins, Data.skins);
 			LoadArray(ref boughtSkins, Data.skins);
@@ -115,12 +114,12 @@ namespace VallaTra.Data {
 
 		private void LoadArray(ref bool[] loadedArray, CustomizationItem[] arrayToLoadInfoInto) {
 			for (int i = 0; i < arrayToLoadInfoInto.Length; i++) {
-				arrayToLoadInfoInto[i].bought = loadedArray[i];
+				arrayToLoadInfoInto[i].bought = i < loadedArray.Length && loadedArray[i];
 			}
 		}
 		private void LoadBabySkins(ref bool[] loadedArray, Skin[] arrayToLoadInfoInto) {
 			for (int i = 0; i < arrayToLoadInfoInto.Length; i++) {
-				arrayToLoadInfoInto[i].babyBought = loadedArray[i];
+				arrayToLoadInfoInto[i].babyBought = i < loadedArray.Length && loadedArray[i];
 			}
 		}
 	}

@@ -20,7 +20,7 @@ namespace VallaTra.Data
         public void Load()
         {
             Data.homeTutorialFinished = homeTutorialFinished;
-            // Throws if the save holds fewer entries than the current improvement list.
+            // Improvements added after the save was written start unbought.
             LoadArray(ref boughtImprovements, Data.improvements);
         }
 
@@ -54,7 +54,7 @@ namespace VallaTra.Data
         {
             for (int i = 0; i < arrayToLoadInfoInto.Length; i++)
             {
-                arrayToLoadInfoInto[i].bought = loadedArray[i];
+                arrayToLoadInfoInto[i].bought = loadedArray != null && i < loadedArray.Length && loadedArray[i];
             }
         }
     }

@@ -19,8 +19,8 @@ namespace VallaTra.Data
         {
             for (int i = 0; i < Data.Count; i++)
             {
-                // Throws if the save holds fewer entries than the current upgrade count.
-                Data.upgrades[i].CurrentUpgradeLevel = upgradeLevels[i];
+                // Upgrades added after the save was written start at level 0.
+                Data.upgrades[i].CurrentUpgradeLevel = i < upgradeLevels.Length ? upgradeLevels[i] : 0;
             }
         }
 

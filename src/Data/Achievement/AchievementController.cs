@@ -58,7 +58,8 @@ namespace VallaTra.Data.Achievement
 
             for (int i = 0; i < data.achievements.Length; i++)
             {
-                // Each achievement gets one subscription here, and OnDisable removes it.
+                // Each achievement gets one subscription here; OnDisable removes it and OnEnable
+                // adds it back.
                 data.achievements[i].Achieved += OpenButtonTwining;
             }
         }
@@ -87,6 +88,18 @@ namespace VallaTra.Data.Achievement
             openButtonRect.DOScaleX(1.1f, 1f).SetAs(tweenParams);
             openButtonRect.DOScaleY(1.1f, 1f).SetAs(tweenParams);
         } 
+
+        private void OnEnable()
+        {
+            // Null before Start, which makes the first subscriptions.
+            if (data != null)
+            {
+                for (int i = 0; i < data.achievements.Length; i++)
+                {
+                    data.achievements[i].Achieved += OpenButtonTwining;
+                }
+            }
+        }
 
         private void OnDisable()
         {

@@ -61,6 +61,11 @@ namespace VallaTra.Data.Home
 
         internal void ShowImprovement(HomeData.Improvement improvement, ImprovementObject improvementObj)
         {
+            // A zone whose name matches no improvement offers nothing.
+            if (improvement == null)
+            {
+                return;
+            }
             if(improvement.bought == false)
             {
                 BuyLogic(improvement, improvementObj);

@@ -37,6 +37,12 @@ namespace VallaTra.Data.Home
 
         internal void TeleportBack()
         {
+            // Warped for the same reason as in Start.
+            var navMeshAgent = plTransform.GetComponent<NavMeshAgent>();
+            if (navMeshAgent != null)
+            {
+                navMeshAgent.Warp(initialPlayerPos);
+            }
             plTransform.position = initialPlayerPos;
             plTransform.rotation = initialPlayerRot;
             Camera.main.transform.position = plTransform.position;

@@ -19,8 +19,8 @@ namespace VallaTra.Data.Levels
         {
             for (int i = 0; i < Data.Count; i++)
             {
-                // Throws if the save holds fewer entries than the current level count.
-                Data[i].startedTimes = startedLevels[i];
+                // Levels added after the save was written start unplayed.
+                Data[i].startedTimes = i < startedLevels.Length ? startedLevels[i] : 0;
             }
         }
 

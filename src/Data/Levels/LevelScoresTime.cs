@@ -35,9 +35,13 @@ namespace VallaTra.Data.Levels
             state.StartTimer(time, false);
         }
 
+        /// <summary>
+        /// Also stops the timer, so it cannot fire after the level ends.
+        /// </summary>
         public override void Unlisten()
         {
             state.LevelScoresChanged -= OnScoresChanged;
+            state.StopTimer();
         }
 
         private void OnScoresChanged(int newScores)

@@ -163,8 +163,8 @@ namespace VallaTra.Data.Levels
             {
                 yield return wfs;
 
-                // <= allows up to maxObjectCount + 1 icons on screen at once.
-                if (currentObjectCount <= maxObjectCount)
+                // At most maxObjectCount icons are on screen at once.
+                if (currentObjectCount < maxObjectCount)
                 {
                     var obj = AddNewIcon(gameField);
                     iconObjects.Add(obj);
@@ -209,9 +209,11 @@ namespace VallaTra.Data.Levels
             CurrentCorrectTargets++;
             minigameUI.RefreshTargetsInfo();
 
-            // Taps after the goal is reached raise Finished again.
+            // Taps after the goal is reached raise Finished again. The countdown is stopped, so it
+            // cannot lose a won game.
             if (currentCorrectTargets >= needCorrectTargets)
             {
+                StopAllCoroutines();
                 GameFinished();
             }
 

@@ -98,6 +98,25 @@ namespace VallaTra.Data.Levels
             }
         }
 
+        /// <summary>
+        /// Start subscribes the first time; enabling again restores the handlers and the pull-back
+        /// that OnDisable removed.
+        /// </summary>
+        private void OnEnable()
+        {
+            if (playerAttackTrigger1 != null)
+            {
+                playerAttackTrigger1.EnemyAttacked += FindEnemy;
+                playerAttackTrigger2.EnemyAttacked += FindEnemy;
+                playerAttackTrigger3.EnemyAttacked += FindEnemy;
+                if (playerAttackTrigger4 != null)
+                {
+                    playerAttackTrigger4.EnemyAttacked += FindEnemy;
+                }
+                StartCoroutine(GoToPlayer());
+            }
+        }
+
         private void OnDisable()
         {
 
@@ -212,13 +231,13 @@ namespace VallaTra.Data.Levels
 
         /// <summary>
         /// The newest reported enemy replaces any previous one, and the running attack loop picks
-        /// it up.
+        /// it up. A dead bot attacks no more.
         /// </summary>
         private void FindEnemy(IDamagable enemy)
         {
 
             this.enemy = enemy;
-            if (!enemy.IsDead)
+            if (!enemy.IsDead && !IsDead)
             {
                 SetState(State.Attack);
             }
@@ -237,10 +256,11 @@ namespace VallaTra.Data.Levels
         }
 
         /// <summary>
-        /// The bot only changes state when already dead.
+        /// A hit lowers health; the bot is dead once it reaches zero.
         /// </summary>
         public void GetHit(IDamagable damager, float damage)
         {
+            health -= damage;
             if (IsDead)
             {
                 SetState(State.Dead);

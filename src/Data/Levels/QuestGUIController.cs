@@ -29,6 +29,8 @@ namespace VallaTra.Data.Levels
         [Space]
         [SerializeField] private GameStateFinish winMenu;
 
+        private Texture2D avatarTexture;
+
         void Start()
         {
             missionText.enabled = false;
@@ -39,7 +41,13 @@ namespace VallaTra.Data.Levels
             timeController.Pause();
             questProposalWindow.SetActive(true);
             questText.text = Singleton<LocalizationService>.Instance.GetTextByKey(quest.description);
-            giverAvatar.texture = SetupAvatar(avatarCamera);
+            // The previous proposal's render is released before a new one is made.
+            if (avatarTexture != null)
+            {
+                Destroy(avatarTexture);
+            }
+            avatarTexture = SetupAvatar(avatarCamera);
+            giverAvatar.texture = avatarTexture;
             // Listeners are replaced each time so one click never starts earlier proposals as
             // well.
             acceptButton.onClick.RemoveAllListeners();
@@ -70,7 +78,7 @@ namespace VallaTra.Data.Levels
 
         /// <summary>
         /// Renders the giver camera once into a 256x256 texture for the avatar image. A new
-        /// Texture2D is made on every proposal.
+        /// Texture2D is made on every proposal, and the caller destroys the last one.
         /// </summary>
         private Texture2D SetupAvatar(Camera camera)
         {

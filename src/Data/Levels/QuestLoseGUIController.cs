@@ -44,6 +44,7 @@ namespace VallaTra.Data.Levels
             restartButton.onClick.RemoveAllListeners();
             if (quest != null)
             {
+                restartButton.gameObject.SetActive(true);
                 restartButton.onClick.AddListener(() =>
                 {
                     questController.StartQuest(quest);
@@ -53,7 +54,6 @@ namespace VallaTra.Data.Levels
             }
             else
             {
-                // Once hidden, nothing in this class shows the restart button again.
                 restartButton.gameObject.SetActive(false);
             }
         }

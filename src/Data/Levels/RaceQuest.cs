@@ -22,6 +22,7 @@ namespace VallaTra.Data.Levels
         public RaceContestant[] contestants;
 
         private int currentPlayerPointIndex;
+        private bool raceOver;
 
         void Start()
         {
@@ -122,16 +123,22 @@ namespace VallaTra.Data.Levels
             }
             else
             {
+                raceOver = true;
                 GameState.instance.LevelFinished();
             }
         }
 
         /// <summary>
-        /// The first contestant to arrive ends the quest as lost.
+        /// The first contestant to arrive ends the quest as lost, unless the player has already
+        /// won; later arrivals change nothing.
         /// </summary>
         internal void ContestantArrived(RaceContestant raceContestant)
         {
-            GameState.instance.LoseQuest();
+            if (!raceOver)
+            {
+                raceOver = true;
+                GameState.instance.LoseQuest();
+            }
         }
     }
 }

@@ -62,7 +62,6 @@ namespace VallaTra.Data.Levels.MiniGameCatchItems
 
             currentTime = timeToFinish;
 
-            // The coroutine keeps running after a win, so the loss at zero can still fire.
             while (currentTime > 0)
             {
                 minigameUI.RefreshTimer(new GameTime(currentTime));
@@ -80,9 +79,11 @@ namespace VallaTra.Data.Levels.MiniGameCatchItems
             currentCorrectTargets++;
             minigameUI.RefreshTargetsInfo();
 
-            // A catch made after the goal is reached raises Finished again.
+            // A catch made after the goal is reached raises Finished again. The countdown is
+            // stopped, so it cannot lose a won game.
             if (currentCorrectTargets >= needCorrectTargets)
             {
+                StopAllCoroutines();
                 GameFinished();
             }
 

@@ -45,8 +45,8 @@ namespace VallaTra.Data.Levels.MiniGameCatchItems
             {
                 yield return wfs;
 
-                // Uses <= so the live count can reach maxCount + 1.
-                if (spawnedObj.Count <= maxCount)
+                // At most maxCount items live at once.
+                if (spawnedObj.Count < maxCount)
                 {
                     Transform spawnPosition = spawnPositions[Random.Range(0, spawnPositions.Length)];
 
