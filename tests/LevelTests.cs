@@ -129,6 +129,9 @@ public class LevelTests
         Hud.Start();
         Quest.Accept("levelKillDescription");
         var companion = Host.Find("Companion(Clone)").GetComponent<QuestBotFollower>();
+        Do("*Companion(Clone)");
+        Host.Run(12f);
+        Assert.Equal(companion.maxHealth - Quest.Player.GetComponent<Animal>().attackStrength, companion.health);
         for (int i = 0; i < 20 && !companion.IsDead; i++) Do("*Companion(Clone)");
         Assert.True(companion.IsDead);
         Do("*Hunt(Clone)/Boar");

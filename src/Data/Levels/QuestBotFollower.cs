@@ -231,13 +231,14 @@ namespace VallaTra.Data.Levels
 
         /// <summary>
         /// The newest reported enemy replaces any previous one, and the running attack loop picks
-        /// it up. A dead bot attacks no more.
+        /// it up. A dead bot attacks no more, and a bot the player's attack caught does not turn
+        /// on itself.
         /// </summary>
         private void FindEnemy(IDamagable enemy)
         {
 
             this.enemy = enemy;
-            if (!enemy.IsDead && !IsDead)
+            if (!enemy.IsDead && !IsDead && enemy != (IDamagable)this)
             {
                 SetState(State.Attack);
             }
