@@ -80,11 +80,11 @@ namespace VallaTra.Data {
 			SaveCustomizationIndexes(Data.skinCurrentIndex, Data.hatCurrentIndex, Data.mountCurrentIndex, Data.armorCurrentIndex);
 		}
 
-		private void SaveCustomizationIndexes(int skin, int hat, int magic, int spot) {
+		private void SaveCustomizationIndexes(int skin, int hat, int mount, int armor) {
 			skinCurrentIndex = skin;
 			hatCurrentIndex = hat;
-			magicCurrentIndex = magic;
-			spotsCurrentIndex = spot;
+			magicCurrentIndex = mount;
+			spotsCurrentIndex = armor;
 		}
 
 		/// <summary>
@@ -105,11 +105,11 @@ namespace VallaTra.Data {
 			}
 		}
 
-		private void LoadCustomizationIndexes(int skinCurrentIndex, int hat, int magic, int spots) {
-			Data.skinCurrentIndex = skinCurrentIndex;
+		private void LoadCustomizationIndexes(int skin, int hat, int mount, int armor) {
+			Data.skinCurrentIndex = skin;
 			Data.hatCurrentIndex = hat;
-			Data.mountCurrentIndex = magic;
-			Data.armorCurrentIndex = spots;
+			Data.mountCurrentIndex = mount;
+			Data.armorCurrentIndex = armor;
 		}
 
 		private void LoadArray(ref bool[] loadedArray, CustomizationItem[] arrayToLoadInfoInto) {

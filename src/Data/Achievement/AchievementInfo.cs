@@ -48,9 +48,8 @@ namespace VallaTra.Data.Achievement
                     // animation.
                     achieveButton.onClick.AddListener(() =>
                     {
-                        Achievement achiev = achieve;
-                        GameData.Instance.moneyData.Money += achiev.reward;
-                        achiev.acquired = true;
+                        GameData.Instance.moneyData.Money += achieve.reward;
+                        achieve.acquired = true;
                         achieveButton.onClick.RemoveAllListeners();
                         GameData.Instance.saveData.Save();
                         Twining(achieveButton.gameObject.GetComponent<RectTransform>());

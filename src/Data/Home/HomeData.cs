@@ -23,9 +23,7 @@ namespace VallaTra.Data.Home
         /// </summary>
         public int GetAllValueBonusesOfImprovement(ImprovementType type)
         {
-            int value = 0;
-            value = improvements.Where(i => i.type == type && i.bought == true).Sum(i => i.improveValue);
-            return value;
+            return improvements.Where(i => i.type == type && i.bought == true).Sum(i => i.improveValue);
         }
 
         [Serializable]

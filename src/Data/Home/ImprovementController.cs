@@ -92,14 +92,12 @@ namespace VallaTra.Data.Home
             buyButton.onClick.RemoveAllListeners();
             buyButton.onClick.AddListener(() =>
             {
-                var improveObj = improvementObj;
-                var improv = improvement;
                 // The price may equal the whole balance, leaving exactly 0 money.
-                if (improv.price <= Singleton<GameData>.Instance.moneyData.Money)
+                if (improvement.price <= Singleton<GameData>.Instance.moneyData.Money)
                 {
-                    Singleton<GameData>.Instance.moneyData.Money -= improv.price;
-                    improv.bought = true;
-                    improveObj.Bought();
+                    Singleton<GameData>.Instance.moneyData.Money -= improvement.price;
+                    improvement.bought = true;
+                    improvementObj.Bought();
                     // Stats are recomputed after setting bought, because the calculation reads the
                     // bought flags.
                     GameState.instance.player.transform.GetComponent<PlayerUpgrades>().CalculatePlayerStats();
@@ -110,7 +108,7 @@ namespace VallaTra.Data.Home
                 }
                 else
                 {
-                    message.Write(Singleton<LocalizationService>.Instance.GetTextByKey("NoMoneyToBuyImprovement") + " " + Singleton<LocalizationService>.Instance.GetTextByKey(improv.name));
+                    message.Write(Singleton<LocalizationService>.Instance.GetTextByKey("NoMoneyToBuyImprovement") + " " + Singleton<LocalizationService>.Instance.GetTextByKey(improvement.name));
                 }
             });
         }

@@ -55,9 +55,9 @@ namespace VallaTra.Data.Levels.MiniGameCatchItems
                     // the spawn point.
                     obj.transform.position = spawnPosition.position;
 
-                    SpawnedObject slTimeStop = obj.GetComponent<SpawnedObject>();
-                    slTimeStop.Init(this);
-                    spawnedObj.Add(slTimeStop);
+                    SpawnedObject spawnedObject = obj.GetComponent<SpawnedObject>();
+                    spawnedObject.Init(this);
+                    spawnedObj.Add(spawnedObject);
                 }
             }
         }

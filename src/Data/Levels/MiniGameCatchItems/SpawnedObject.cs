@@ -11,13 +11,13 @@ namespace VallaTra.Data.Levels.MiniGameCatchItems
         /// <summary>
         /// Guards against destroying the item twice, once from Destroy and once from OnDisable.
         /// </summary>
-        private bool destroy;
+        private bool destroyed;
 
         private MiniGameSpawner spawner;
 
         public void Init(MiniGameSpawner spawner)
         {
-            destroy = false;
+            destroyed = false;
             this.spawner = spawner;
             StartCoroutine(DestroyObj());
         }
@@ -34,7 +34,7 @@ namespace VallaTra.Data.Levels.MiniGameCatchItems
         /// </summary>
         private void OnDisable()
         {
-            if (destroy == false)
+            if (destroyed == false)
             {
                 StopAllCoroutines();
                 Destroy(gameObject);
@@ -43,10 +43,10 @@ namespace VallaTra.Data.Levels.MiniGameCatchItems
 
         internal void Destroy()
         {
-            if (destroy == false)
+            if (destroyed == false)
             {
                 StopAllCoroutines();
-                destroy = true;
+                destroyed = true;
                 Destroy(gameObject);
             }
         }

@@ -21,8 +21,7 @@ namespace VallaTra.Data.Levels.MiniGames
             rectTransform.anchoredPosition = new Vector2(xPos, yPos);
             rectTransform.localScale = Vector3.zero;
             rectTransform.DOScale(0.44f, 0.25f);
-            var initPos = game.GetRandomPos();
-            rectTransform.DOLocalMove(initPos, settings.timeToLive);
+            rectTransform.DOLocalMove(game.GetRandomPos(), settings.timeToLive);
 
             // Exactly one listener is added per Initialize; the target flag decides which game
             // reaction a tap reports.
