@@ -166,8 +166,7 @@ namespace VallaTra.Data.Levels
                 // At most maxObjectCount icons are on screen at once.
                 if (currentObjectCount < maxObjectCount)
                 {
-                    var obj = AddNewIcon(gameField);
-                    iconObjects.Add(obj);
+                    iconObjects.Add(AddNewIcon(gameField));
 
                     currentObjectCount++;
                 }

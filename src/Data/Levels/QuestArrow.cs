@@ -26,7 +26,7 @@ namespace VallaTra.Data.Levels
         /// Reuses the target list between calls; coroutines from an earlier Enable are not stopped
         /// here.
         /// </summary>
-        internal void Enable(List<GameObject> quest)
+        internal void Enable(List<GameObject> questObjects)
         {
             if (targets != null)
             {
@@ -37,14 +37,14 @@ namespace VallaTra.Data.Levels
                 targets = new List<IArrowTarget>();
             }
 
-            for (int i = 0; i < quest.Count; i++)
+            for (int i = 0; i < questObjects.Count; i++)
             {
                 // Includes targets on child objects, so one quest object can hold several targets.
-                IArrowTarget[] temp = quest[i].GetComponentsInChildren<IArrowTarget>();
+                IArrowTarget[] foundTargets = questObjects[i].GetComponentsInChildren<IArrowTarget>();
 
-                if (temp != null && temp.Length > 0)
+                if (foundTargets != null && foundTargets.Length > 0)
                 {
-                    targets.AddRange(temp);
+                    targets.AddRange(foundTargets);
                 }
             }
 
@@ -107,7 +107,7 @@ namespace VallaTra.Data.Levels
             float distance = float.MaxValue;
             Vector3 pos = arrowTransform.position;
 
-            IArrowTarget targetMono = null;
+            IArrowTarget nearestTarget = null;
             Transform target = null;
 
             for (int i = 0; i < targets.Count; i++)
@@ -115,15 +115,15 @@ namespace VallaTra.Data.Levels
                 float currentDistance = Vector3.Distance(pos, targets[i].GetTransform().position);
                 if (targets[i].IsActive && currentDistance < distance)
                 {
-                    targetMono = targets[i];
+                    nearestTarget = targets[i];
                     target = targets[i].GetTransform();
                     distance = currentDistance;
                 }
             }
 
-            if (targetMono != null)
+            if (nearestTarget != null)
             {
-                arrowTransform.gameObject.SetActive(distance > targetMono.DistDrawArrow);
+                arrowTransform.gameObject.SetActive(distance > nearestTarget.DistDrawArrow);
             }
             else
             {

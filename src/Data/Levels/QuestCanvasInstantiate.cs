@@ -44,8 +44,7 @@ namespace VallaTra.Data.Levels
                     }
                     if (instantiateRandomObj != null && instantiateRandomObj.Length > 0)
                     {
-                        var rand = Random.Range(0, instantiateRandomObj.Length);
-                        Instantiate(instantiateRandomObj[rand], hit.point, Quaternion.Euler(0, Random.Range(0, 180f), 0));
+                        Instantiate(instantiateRandomObj[Random.Range(0, instantiateRandomObj.Length)], hit.point, Quaternion.Euler(0, Random.Range(0, 180f), 0));
                     }
                     GameState.instance.GotItem(itemName);
                     SoundController.Instance.Play(soundOnInstantiate, 1f, 1f);

@@ -206,8 +206,7 @@ namespace VallaTra.Data.Levels
             }
 
             // A copy is passed, so the arrow's list is separate from the one FinishQuest clears.
-            List<GameObject> questTargetObjects = new List<GameObject>(instantiatedQuestObjects);
-            questArrow.Enable(questTargetObjects);
+            questArrow.Enable(new List<GameObject>(instantiatedQuestObjects));
         }
 
         private void CurrentQuest_InfoChanged()

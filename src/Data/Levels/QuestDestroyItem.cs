@@ -51,13 +51,13 @@ namespace VallaTra.Data.Levels
                 // destroyer, throwing it up and away.
                 rb.AddForce((other.transform.position + Vector3.up * 2 - transform.position).normalized * 20, ForceMode.Impulse);
                 destroyed = true;
-                StartCoroutine(DestroyRigidbody(3f, rb));
+                StartCoroutine(DisableAfter(3f, rb));
             }
         }
 
-        IEnumerator DestroyRigidbody(float v, Rigidbody rb)
+        IEnumerator DisableAfter(float delay, Rigidbody rb)
         {
-            yield return new WaitForSeconds(v);
+            yield return new WaitForSeconds(delay);
             if (rb != null)
             {
                 gameObject.SetActive(false);

@@ -69,10 +69,9 @@ namespace VallaTra.Data.Levels
             StartAnimationCountdown(countdownText);
         }
 
-        IEnumerator EnablePlayerInputAfter(MalbersInput input, float v)
+        IEnumerator EnablePlayerInputAfter(MalbersInput input, float delay)
         {
-            // The wait is fixed at three seconds and ignores the v argument.
-            yield return new WaitForSeconds(3f);
+            yield return new WaitForSeconds(delay);
             input.enabled = true;
 
         }

@@ -12,8 +12,7 @@ namespace VallaTra.Data.Levels
         protected override void Initialize()
         {
             base.Initialize();
-            Transform player = GameState.instance.player.transform;
-            player.gameObject.GetComponent<Animal>().SwimKostil = false;
+            GameState.instance.player.GetComponent<Animal>().SwimKostil = false;
         }
     }
 }
