@@ -32,9 +32,7 @@ public class ButtonAnimator : MonoBehaviour, IPointerEnterHandler, IPointerExitH
     {
         // On release, the button returns to Highlighted only if the pointer is still over it;
         // releasing elsewhere resets it to Normal.
-        bool hovered = eventData.hovered.Contains(this.gameObject);
-
-        if (hovered)
+        if (eventData.hovered.Contains(this.gameObject))
         {
             this.buttonAnimator.SetTrigger("Highlighted");
         }

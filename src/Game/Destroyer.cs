@@ -58,9 +58,9 @@ namespace VallaTra.Game
             StartCoroutine(DestroyRigidbody(3f,rb));
         }
 
-        private IEnumerator DestroyRigidbody(float v, Rigidbody rb)
+        private IEnumerator DestroyRigidbody(float delay, Rigidbody rb)
         {
-            yield return new WaitForSeconds(v);
+            yield return new WaitForSeconds(delay);
             if(rb!= null)
             {
                 Destroy(rb);

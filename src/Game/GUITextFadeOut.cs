@@ -19,7 +19,7 @@ namespace VallaTra.Game
             textUI.text = text;
             // Stops any fade still running so two coroutines never fight over the alpha.
             StopAllCoroutines();
-            StartCoroutine(FadeInComboInfoRealtime());
+            StartCoroutine(FadeOutRealtime());
         }
     
         public void Write(string text)
@@ -27,14 +27,14 @@ namespace VallaTra.Game
             objectToFade.SetActive(true);
             textUI.text = text;
             StopAllCoroutines();
-            StartCoroutine(FadeInComboInfo());
+            StartCoroutine(FadeOut());
         }
 
         /// <summary>
         /// Unscaled-time fade: holds for 4 s, then 100 steps of 0.5 s each, about 50 s to fully
         /// vanish, and it keeps running while timeScale is 0.
         /// </summary>
-        private IEnumerator FadeInComboInfoRealtime()
+        private IEnumerator FadeOutRealtime()
         {
             textUI.color = new Color(textUI.color.r, textUI.color.g, textUI.color.b, 1);
             float fadeStep = 0.01f;
@@ -60,7 +60,7 @@ namespace VallaTra.Game
         /// Scaled-time fade: 100 steps of 0.04 s, about 4 s in total, with no hold; it pauses when
         /// timeScale is 0.
         /// </summary>
-        private IEnumerator FadeInComboInfo()
+        private IEnumerator FadeOut()
         {
             textUI.color = new Color(textUI.color.r, textUI.color.g, textUI.color.b, 1);
             float fadeStep = 0.01f;

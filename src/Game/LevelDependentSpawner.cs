@@ -162,10 +162,10 @@ namespace VallaTra.Game
         public GameObject Spawn(Vector3 position, string name)
         {
             var obj = ObjectPoolManager.Instance.Acquire(name, position, Quaternion.identity);
-            var gameObj = obj.GetComponent<Bot>();
-            spawnedObjects.Add(gameObj);
-            if (gameObj.GetComponent<NavMeshAgent>() != null) gameObj.GetComponent<NavMeshAgent>().Warp(position);
-            gameObj.spawner = this;
+            var bot = obj.GetComponent<Bot>();
+            spawnedObjects.Add(bot);
+            if (bot.GetComponent<NavMeshAgent>() != null) bot.GetComponent<NavMeshAgent>().Warp(position);
+            bot.spawner = this;
             return obj;
         }
 
@@ -176,9 +176,9 @@ namespace VallaTra.Game
         public GameObject SpawnBaby(Vector3 position, string name)
         {
             var obj = ObjectPoolManager.Instance.Acquire(name, position, Quaternion.identity);
-            var gameObj = obj.GetComponent<Bot>();
-            if (gameObj.GetComponent<NavMeshAgent>() != null) gameObj.GetComponent<NavMeshAgent>().Warp(position);
-            gameObj.spawner = this;
+            var bot = obj.GetComponent<Bot>();
+            if (bot.GetComponent<NavMeshAgent>() != null) bot.GetComponent<NavMeshAgent>().Warp(position);
+            bot.spawner = this;
             return obj;
         }
 
@@ -203,7 +203,7 @@ namespace VallaTra.Game
         /// Same search as BotController: 50 tries in a ring between the min and max radius; the
         /// name argument does not affect the result.
         /// </summary>
-        private Vector3? FindPositionForSpawn(string car)
+        private Vector3? FindPositionForSpawn(string botName)
         {
             const int maxTry = 50;
             for (var a = 0; a < maxTry; a++)
