@@ -209,7 +209,7 @@ namespace VallaTra.Family
             });
         }
 
-        private void Resetup(int obj)
+        private void Resetup(int level)
         {
             controller.Refresh();
         }

@@ -161,8 +161,7 @@ namespace VallaTra.Family
             {
                 GameObject go = Instantiate(familyElementPrefab, container, false);
                 familyElements.Add(go);
-                FamilyElement fe = go.GetComponent<FamilyElement>();
-                fe.Setup(this, character);
+                go.GetComponent<FamilyElement>().Setup(this, character);
             }
         }
 

@@ -57,10 +57,9 @@ namespace VallaTra.Family
         {
             GameObject newBaby = spawner.SpawnBaby(player.transform.position + Vector3.left * Random.Range(1f, 4f), BABY);
             newBaby.GetComponent<SkillUpgrade>().Setup(babySkills);
-            VallaTra.Game.Bot bot = newBaby.GetComponent<VallaTra.Game.Bot>();
             // The Bot component is removed from spawned babies, so they carry skills but don't run
             // bot behaviour.
-            Destroy(bot);
+            Destroy(newBaby.GetComponent<VallaTra.Game.Bot>());
         }
     }
 }
