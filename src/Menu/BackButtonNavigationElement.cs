@@ -17,8 +17,7 @@ namespace VallaTra.Menu
             backButton.onClick.RemoveAllListeners();
             backButton.onClick.AddListener(() =>
             {
-                var backNavigationElement = NavigationController.BackMenuElement();
-                backNavigationElement.Open();
+                NavigationController.BackMenuElement().Open();
             });
         }
     }

@@ -44,8 +44,7 @@ namespace VallaTra.Menu
         public static NavigationElement BackMenuElement()
         {
             elementCallStack.Pop();
-            var elementToOpen = elementCallStack.Peek();
-            return elementToOpen;
+            return elementCallStack.Peek();
         }
 
     }

@@ -25,16 +25,16 @@ namespace VallaTra.Menu.Customization
             base.Awake();
         }
 
-        protected override bool IsBought(int hatNum)
+        protected override bool IsBought(int dressNumber)
         {
-            return data.armor[hatNum].bought;
+            return data.armor[dressNumber].bought;
         }
 
-        protected override void InstantiateDress(int hatNum)
+        protected override void InstantiateDress(int dressNumber)
         {
             // Hidden first so an entry without a material leaves no spots from the previous one.
             spotsTransform.gameObject.SetActive(false);
-            if (data.armor[hatNum] != null && data.armor[hatNum].material != null)
+            if (data.armor[dressNumber] != null && data.armor[dressNumber].material != null)
             {
                 spotsTransform.gameObject.SetActive(true);
                 // A new Material copy each time, so changes here do not touch the shared asset; the
@@ -42,7 +42,7 @@ namespace VallaTra.Menu.Customization
                 if (magicRenderer != null)
                 {
                     Destroy(magicRenderer.material);
-                    magicRenderer.material = new Material(data.armor[hatNum].material);
+                    magicRenderer.material = new Material(data.armor[dressNumber].material);
                 }
             }
         }

@@ -139,9 +139,9 @@ namespace VallaTra.Menu.Customization
         /// <summary>
         /// True starts live redraw on money changes; false restores the equipped item and stops it.
         /// </summary>
-        internal void Refresh(bool v)
+        internal void Refresh(bool menuOpen)
         {
-            if (v)
+            if (menuOpen)
             {
                 updateDress = true;
                 RedrawItems();

@@ -68,10 +68,9 @@ namespace VallaTra.Menu.Customization {
             else {
                 if (antlersObj != null) {
                     antlersObj.SetActive(true);
-                    var antlersMat = antlersObj.GetComponent<MeshRenderer>().material;
                     // Antler colour is sampled from pixel (32, 0) of the skin texture, so the
                     // texture must be readable and at least 33 pixels wide.
-                    antlersMat.SetColor("_Color", tex.GetPixel(32, 0));
+                    antlersObj.GetComponent<MeshRenderer>().material.SetColor("_Color", tex.GetPixel(32, 0));
                 }
                 mapSprite.sprite = maleMapSprite;
             }

@@ -14,17 +14,17 @@ namespace VallaTra.Menu.Customization {
             // Hidden until a mount with a material is chosen.
             magicTransform.gameObject.SetActive(false);
         }
-        protected override bool IsBought(int hatNum) {
-            return data.mount[hatNum].bought;
+        protected override bool IsBought(int dressNumber) {
+            return data.mount[dressNumber].bought;
         }
 
-        protected override void InstantiateDress(int magicNum) {
+        protected override void InstantiateDress(int dressNumber) {
             // Hidden first, so an entry with no material leaves no mount shown.
             magicTransform.gameObject.SetActive(false);
-            if (data.mount[magicNum] != null && data.mount[magicNum].material != null) {
+            if (data.mount[dressNumber] != null && data.mount[dressNumber].material != null) {
                 magicTransform.gameObject.SetActive(true);
                 if (magicRenderer != null) {
-                    magicRenderer.material = new Material(data.mount[magicNum].material);
+                    magicRenderer.material = new Material(data.mount[dressNumber].material);
                 }
             }
         }

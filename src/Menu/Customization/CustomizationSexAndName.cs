@@ -55,8 +55,8 @@ namespace VallaTra.Menu.Customization {
 
             input.characterLimit = 25;
             // The name is written to the player stats on every keystroke, not only on confirm.
-            input.onValueChanged.AddListener(delegate (string i) {
-                playerInfo.Name = i;
+            input.onValueChanged.AddListener(delegate (string typedName) {
+                playerInfo.Name = typedName;
             });
 
             // The chosen button is drawn at full alpha and the other at half, which shows the
@@ -84,22 +84,22 @@ namespace VallaTra.Menu.Customization {
             // Both checks always run, so one message can combine the name and sex errors. The
             // "also" text is used only when a name error came first.
             startGame.onClick.AddListener(() => {
-                string valid = String.Empty;
-                bool v1 = ValidateShortName();
-                if (v1 == false) {
-                    valid += Singleton<LocalizationService>.Instance.GetTextByKey("charNameTooShort");
+                string errorMessage = String.Empty;
+                bool nameValid = ValidateShortName();
+                if (nameValid == false) {
+                    errorMessage += Singleton<LocalizationService>.Instance.GetTextByKey("charNameTooShort");
                 }
-                bool v2 = ValidateSex();
-                if (v2 == false) {
-                    if (valid != string.Empty) {
-                        valid += Singleton<LocalizationService>.Instance.GetTextByKey("alsoNeedToChooseSex");
+                bool sexValid = ValidateSex();
+                if (sexValid == false) {
+                    if (errorMessage != string.Empty) {
+                        errorMessage += Singleton<LocalizationService>.Instance.GetTextByKey("alsoNeedToChooseSex");
                     }
                     else {
-                        valid += Singleton<LocalizationService>.Instance.GetTextByKey("chooseMaleFemale");
+                        errorMessage += Singleton<LocalizationService>.Instance.GetTextByKey("chooseMaleFemale");
                     }
                 }
                 
-                if (v1 == true && v2 == true) {
+                if (nameValid == true && sexValid == true) {
                     time.Resume();
                     playerAnimator.updateMode = AnimatorUpdateMode.AnimatePhysics;
                     customizationMenu.SetActive(false);
@@ -115,7 +115,7 @@ namespace VallaTra.Menu.Customization {
                     
                 }
                 else {
-                    textMessage.WriteRealtime(valid);
+                    textMessage.WriteRealtime(errorMessage);
                 }
                 
             });

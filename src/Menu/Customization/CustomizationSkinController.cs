@@ -106,9 +106,9 @@ namespace VallaTra.Menu.Customization {
         /// Closing reapplies the saved customization to the in-game player and switches the
         /// animator back to physics timing.
         /// </summary>
-        private void EnableMenu(bool v) {
-            customizationMenu.SetActive(v);
-            if (v) {
+        private void EnableMenu(bool enable) {
+            customizationMenu.SetActive(enable);
+            if (enable) {
                 imageCamera.enabled = true;
                 hatDress.Refresh(true);
                 mountDress.Refresh(true);

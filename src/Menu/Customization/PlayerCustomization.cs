@@ -66,11 +66,11 @@ namespace VallaTra.Menu.Customization {
         /// The renderer is hidden unless the entry has a material. A new material instance keeps
         /// the shared asset unchanged.
         /// </summary>
-        private void ApplySkinModification(Dress[] magic, int magicCurrentIndex, SkinnedMeshRenderer magicPlayer) {
-            magicPlayer.gameObject.SetActive(false);
-            if (magic[magicCurrentIndex] != null && magic[magicCurrentIndex].material != null) {
-                magicPlayer.gameObject.SetActive(true);
-                magicPlayer.material = new Material(magic[magicCurrentIndex].material);
+        private void ApplySkinModification(Dress[] dresses, int currentIndex, SkinnedMeshRenderer dressRenderer) {
+            dressRenderer.gameObject.SetActive(false);
+            if (dresses[currentIndex] != null && dresses[currentIndex].material != null) {
+                dressRenderer.gameObject.SetActive(true);
+                dressRenderer.material = new Material(dresses[currentIndex].material);
             }
         }
 
