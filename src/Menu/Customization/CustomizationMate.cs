@@ -22,9 +22,7 @@ namespace VallaTra.Menu.Customization {
             // the opposite sex, with antlers and the male map sprite for a female player, and the
             // reverse for a male player.
             if (Singleton<GameData>.Instance.skillData.HasNoCosort) {
-                var ch = Singleton<GameData>.Instance.skillData.GetPlayerStats();
-
-                var gender = ch.gender;
+                var gender = Singleton<GameData>.Instance.skillData.GetPlayerStats().gender;
                 if (gender == SkillData.Gender.Female) {
                     if (antlersObj != null) {
                         antlersObj.SetActive(true);
